@@ -87,7 +87,7 @@ namespace DALRABEX.Patch
             }
             else
             {
-                Logger.LogError(StringTable.GetString148() + conditionString);
+                Logger.LogError(StringTable.GetString149() + conditionString);
             }
 
             return result;

@@ -22,7 +22,7 @@ namespace Game.Ui
             go.GetComponent<RectTransform>().anchorMax = new Vector2(1, 1);
             // Only English gets a wider 190x50 size. Other languages keep the size the sprite
             // image was created with.
-            if (g.data.globle.gameSetting.languageType == LanguageType.EN)
+            if (g.data.globle.gameSetting.languageType == LanguageType.English)
             {
                 go.GetComponent<RectTransform>().sizeDelta = new Vector2(190, 50);
             }
@@ -58,7 +58,7 @@ namespace Game.Ui
             GameObject go = UiBuilder.CreateImage(SpriteTool.GetSprite(StringTable.GetString46(), StringTable.GetString155()));
             go.transform.SetParent(ui_town_rank.transform, false);
             // English text needs the wider 320 title bar; other languages use 220.
-            if (g.data.globle.gameSetting.languageType == LanguageType.EN)
+            if (g.data.globle.gameSetting.languageType == LanguageType.English)
             {
                 go.GetComponent<RectTransform>().sizeDelta = new Vector2(320, 40);
             }

@@ -26,9 +26,9 @@ namespace Game.Ui
 
         }
 
-		public static TownFightRankPanel Instance
+		public static TownFightRankPanel Instance()
         {
-            get { return InstanceHolder.Shared; }
+            return InstanceHolder.Shared;
         }
 
         /// <summary>

@@ -422,11 +422,11 @@ namespace Game.Ui
 				unitRight = BeautyRanking.GetInstance().GetFemaleSecondFeaturedUnit(8)
 			});
 			DramaTool.OpenDrama(1150031440);
-			if (g.world.playerUnit.data.unitData.propertyData.sex == UnitSexType.Male)
+			if (g.world.playerUnit.data.unitData.propertyData.sex == UnitSexType.Man)
 			{
 				DramaTool.OpenDrama(1150033001);
 			}
-			else if (g.world.playerUnit.data.unitData.propertyData.sex == UnitSexType.Female)
+			else if (g.world.playerUnit.data.unitData.propertyData.sex == UnitSexType.Woman)
 			{
 				DramaTool.OpenDrama(1150033051);
 			}
