@@ -1,0 +1,48 @@
+using System.Linq;
+using DALRABEX;
+using StandIn;
+using StringTables;
+using Xunit;
+
+// The game's state is static, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DALRABEX.Tests
+{
+    /// <summary>
+    /// A fresh game with the mod loaded: for each sex and each grade 1 to 10 two units, "f5a" and
+    /// "f5b" say, beauty 450 + grade and 445 + grade, so every band holds four and each sex's order
+    /// is fixed; the player "p" is a grade 5 woman outside every list.
+    /// </summary>
+    public abstract class TestWorld
+    {
+        protected readonly WorldUnitBase player;
+        protected readonly ModMain mod = new ModMain();
+
+        protected TestWorld()
+        {
+            Host.Reset();
+            foreach (var sex in new[] { "f", "m" })
+            {
+                for (int grade = 1; grade <= 10; grade++)
+                {
+                    Unit(sex + grade + "a", 450 + grade, grade);
+                    Unit(sex + grade + "b", 445 + grade, grade);
+                }
+            }
+            player = Unit("p", 300, 5);
+            g.world.playerUnit = player;
+            mod.Init();
+        }
+
+        protected static WorldUnitBase Unit(string id, int beauty, int grade) =>
+            Host.AddUnit(id, id[0] == 'm' ? UnitSexType.Man : UnitSexType.Woman, beauty, grade);
+
+        protected static WorldUnitBase U(string id) => g.world.unit.GetUnit(id, false);
+
+        /// <summary>A mod drama command or condition term: the prefix and the parts, joined with '_'.</summary>
+        protected static string Cmd(params string[] parts) => string.Join("_", new[] { StringTable.GetString100() }.Concat(parts));
+
+        protected static string[] DramaIds() => Host.Dramas.Select(d => d.id.ToString()).ToArray();
+    }
+}
