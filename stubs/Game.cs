@@ -509,8 +509,8 @@ public static class DramaTool
 
 public static class GameTool
 {
-    /// <summary>Localisation: the text for a key is the key itself.</summary>
-    public static string LS(string key) => key;
+    /// <summary>Localisation: the text the host holds for a key, else the key itself.</summary>
+    public static string LS(string key) => Host.Texts.GetValueOrDefault(key, key);
 }
 
 public static class CommonTool

@@ -22,6 +22,8 @@ namespace StandIn
         public static readonly HashSet<string> TrueConditions = new HashSet<string>();
         /// <summary>The game's own patched methods, each time they ran.</summary>
         public static readonly List<string> Calls = new List<string>();
+        /// <summary>Localised texts by key, as the game's language files would hold them.</summary>
+        public static readonly Dictionary<string, string> Texts = new Dictionary<string, string>();
 
         /// <summary>An empty game: no units, no screens, no handlers, nothing stored.</summary>
         public static void Reset()
@@ -44,6 +46,7 @@ namespace StandIn
             Conditions.Clear();
             TrueConditions.Clear();
             Calls.Clear();
+            Texts.Clear();
         }
 
         public static void Step(int frames = 1)
@@ -65,6 +68,12 @@ namespace StandIn
             g.world.unit.AddUnit(unit);
             return unit;
         }
+
+        /// <summary>The first button under root whose own subtree shows the given text.</summary>
+        public static Button FindButton(GameObject root, string label) =>
+            root.GetComponentsInChildren<Button>().FirstOrDefault(b => b.gameObject.GetComponentsInChildren<Text>().Any(t => t.text == label));
+
+        public static void Click(GameObject root, string label) => FindButton(root, label).onClick.Invoke();
 
         public static string Print(GameObject go)
         {
