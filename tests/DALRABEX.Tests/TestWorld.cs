@@ -1,7 +1,11 @@
+using System.Collections.Generic;
 using System.Linq;
 using DALRABEX;
+using Game.Ui;
 using StandIn;
 using StringTables;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The game's state is static, so the tests run one at a time.
@@ -33,6 +37,8 @@ namespace DALRABEX.Tests
             player = Unit("p", 300, 5);
             g.world.playerUnit = player;
             mod.Init();
+            BeautyRanking.GetInstance().RefreshFemaleRankings();
+            BeautyRanking.GetInstance().RefreshMaleRankings();
         }
 
         protected static WorldUnitBase Unit(string id, int beauty, int grade) =>
@@ -43,6 +49,19 @@ namespace DALRABEX.Tests
         /// <summary>A mod drama command or condition term: the prefix and the parts, joined with '_'.</summary>
         protected static string Cmd(params string[] parts) => string.Join("_", new[] { StringTable.GetString100() }.Concat(parts));
 
-        protected static string[] DramaIds() => Host.Dramas.Select(d => d.id.ToString()).ToArray();
+        protected static string[] Ids(IEnumerable<WorldUnitBase> units) => units.Select(u => u.data.unitData.unitID).ToArray();
+
+        protected static GameObject Screen(UIType.UITypeBase type) => g.ui.GetUI<UIBase>(type).gameObject;
+
+        protected static string[] Texts(Transform t) => t.gameObject.GetComponentsInChildren<Text>().Select(x => x.text).ToArray();
+
+        /// <summary>The ranking screen's title and, for each card, its texts: rank, name, grade, title, score, sect, post.</summary>
+        protected static (string title, string[][] cards) Ranking()
+        {
+            var screen = Screen(UIType.TownFightRank);
+            var content = screen.GetComponentInChildren<ScrollRect>().content;
+            var cards = Enumerable.Range(0, content.childCount).Select(i => Texts(content.GetChild(i))).ToArray();
+            return (Texts(screen.transform.GetChild(0))[0], cards);
+        }
     }
 }
