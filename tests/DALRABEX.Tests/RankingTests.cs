@@ -54,11 +54,14 @@ namespace DALRABEX.Tests
             for (int i = 0; i < 14; i++)
             {
                 Unit("m7" + i, 500 + i, 7);
+                Unit("f7" + i, 500 + i, 7);
             }
             Refresh();
             Assert.Equal(15, Rank.GetMaleGrade7To8Units().Count);
             Assert.Equal("m713", Ids(Rank.GetMaleGrade7To8Units())[0]);
+            Assert.Equal(15, Rank.GetFemaleGrade7To8Units().Count);
             Assert.Equal(30, Rank.GetMaleRankedUnits().Count);
+            Assert.Equal(30, Rank.GetFemaleRankedUnits().Count);
         }
 
         [Fact]
@@ -68,11 +71,8 @@ namespace DALRABEX.Tests
             U("f8b").data.unitData.relationData.lover.Add("m8b");
             Assert.Equal(new[] { "f7a", "f7b" }, Ids(new[] { Rank.GetFemaleFeaturedUnit(8), Rank.GetFemaleSecondFeaturedUnit(8) }));
 
-            foreach (var id in new[] { "f7a", "f7b" })
-            {
-                U(id).data.unitData.relationData.lover.Add("m1a");
-            }
-            Assert.Equal(new[] { "f8b", "f7a" }, Ids(new[] { Rank.GetFemaleFeaturedUnit(8), Rank.GetFemaleSecondFeaturedUnit(8) }));
+            g.world.playerUnit = U("f7a");
+            Assert.Equal(new[] { "f7b", "f7b" }, Ids(new[] { Rank.GetFemaleFeaturedUnit(8), Rank.GetFemaleSecondFeaturedUnit(8) }));
 
             g.world.playerUnit = U("m4a");
             Assert.Equal(new[] { "m4b", "m3a" }, Ids(new[] { Rank.GetMaleFeaturedUnit(4), Rank.GetMaleSecondFeaturedUnit(4) }));

@@ -125,18 +125,19 @@ namespace DALRABEX.Tests
             Assert.Same(U("f9a"), g.ui.GetUI<UINPCInfo>(UIType.NPCInfo).unit);
         }
 
-        public static TheoryData<int, string> Pages => new TheoryData<int, string>
+        public static TheoryData<int, string, string> Pages => new TheoryData<int, string, string>
         {
-            { 1, StringTable.GetString85() }, { 4, StringTable.GetString86() }, { 10, StringTable.GetString89() }, { 5, StringTable.GetString91() },
+            { 1, StringTable.GetString85(), "f2a" }, { 4, StringTable.GetString86(), "f4a" }, { 10, StringTable.GetString89(), "f10a" }, { 5, StringTable.GetString91(), "f10a" },
         };
 
         [Theory]
         [MemberData(nameof(Pages))]
-        public void FemalePanelPagePicksTheBand(int page, string title)
+        public void FemalePanelPagePicksTheBand(int page, string title, string first)
         {
             g.data.grid.GetGridData(player.data.unitData.point).areaBaseID = 2;
             TownFightRankPanel.Instance().Open(page);
             Assert.Equal(title, Ranking().title);
+            Assert.Equal(first, Ranking().cards[0][1]);
         }
 
         [Fact]
@@ -202,17 +203,18 @@ namespace DALRABEX.Tests
             Assert.Contains(BeautyRanking.ComputeRankScore(U("m4b")).ToString(), Texts(window.transform));
 
             Host.Texts[StringTable.GetString165()] = StringTable.GetString166();
-            U("m4b").SetUnitValue(7);
+            U("m4b").SetUnitValue(1);
             Host.Click(window, StringTable.GetString160());
             Assert.Equal(1, UIMask.disableFastKey);
             var texts = Texts(window.transform);
             Assert.Contains(StringTable.GetString167() + BeautyRanking.ComputeBaseRankScore(U("m4b")) + StringTable.GetString72(), texts);
-            Assert.Contains("7", texts);
+            Assert.Contains("1", texts);
 
             window.GetComponentInChildren<InputField>().text = " 30 ";
             Host.Click(window, StringTable.GetString170());
             Assert.Equal(0, UIMask.disableFastKey);
             Assert.Null(Host.FindButton(window, StringTable.GetString170()));
+            Assert.Equal(30, U("m4b").GetUnitValue());
             BeautyRanking.GetInstance().RefreshMaleRankings();
             Assert.Equal(new[] { "m4b", "m4a", "m3a", "m3b" }, Ids(BeautyRanking.GetInstance().GetMaleGrade3To4Units()));
         }
