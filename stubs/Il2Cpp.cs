@@ -24,7 +24,6 @@ namespace Il2CppSystem.Collections.Generic
         public List() { items = new System.Collections.Generic.List<T>(); }
         public List(IEnumerable<T> source) { items = source.ToList(); }
         public int Count => items.Count;
-        public T this[int index] => items[index];
         public void Add(T item) => items.Add(item);
         public List<T> FindAll(Func<T, bool> match) => new List<T>(items.Where(match));
         public IEnumerator<T> GetEnumerator() => items.GetEnumerator();
