@@ -112,7 +112,8 @@ public class TimerMgr
 
     public TimerCoroutine Frame(Action call, int frames, bool loop)
     {
-        var t = new TimerCoroutine { call = call, frames = Math.Max(1, frames), loop = loop, due = frameCount + Math.Max(1, frames) };
+        frames = Math.Max(1, frames);
+        var t = new TimerCoroutine { call = call, frames = frames, loop = loop, due = frameCount + frames };
         timers.Add(t);
         return t;
     }

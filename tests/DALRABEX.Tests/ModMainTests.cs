@@ -19,9 +19,7 @@ namespace DALRABEX.Tests
             mod.Destroy();
             Assert.Equal(0, g.events.Count(EGameType.OpenUIEnd) + g.events.Count(EGameType.WorldRunStart) + g.events.Count(EGameType.WorldRunEnd));
             Assert.Equal(0, g.timer.Count);
-            g.ui.OpenUI<UILogin>(UIType.Login);
-            Host.Step();
-            Assert.Null(Host.FindButton(Screen(UIType.Login), StringTable.GetString212()));
+            Assert.Null(Host.FindButton(OpenScreen<UILogin>(UIType.Login), StringTable.GetString212()));
 
             mod.Init();
             mod.Init();

@@ -10,13 +10,6 @@ namespace DALRABEX.Tests
 {
     public class ScreenTests : TestWorld
     {
-        private static GameObject OpenScreen<T>(UIType.UITypeBase type) where T : UIBase, new()
-        {
-            var screen = g.ui.OpenUI<T>(type);
-            Host.Step();
-            return screen.gameObject;
-        }
-
         private GameObject OpenMainTown(int area)
         {
             g.data.grid.GetGridData(player.data.unitData.point).areaBaseID = area;

@@ -51,6 +51,14 @@ namespace DALRABEX.Tests
 
         protected static string[] Ids(IEnumerable<WorldUnitBase> units) => units.Select(u => u.data.unitData.unitID).ToArray();
 
+        /// <summary>Opens a screen and steps the frame on which the game raises its OpenUIEnd.</summary>
+        protected static GameObject OpenScreen<T>(UIType.UITypeBase type) where T : UIBase, new()
+        {
+            var screen = g.ui.OpenUI<T>(type);
+            Host.Step();
+            return screen.gameObject;
+        }
+
         protected static GameObject Screen(UIType.UITypeBase type) => g.ui.GetUI<UIBase>(type).gameObject;
 
         protected static string[] Texts(Transform t) => t.gameObject.GetComponentsInChildren<Text>().Select(x => x.text).ToArray();
