@@ -40,6 +40,15 @@ namespace DALRABEX.Tests
             Run(StringTable.GetString107());
             Assert.Equal(new[] { "f10a 3 (17, 18)", "f10b 3 (17, 22)" },
                 SceneType.battle.unit.units.Select(u => $"{u.data.name} {(int)u.unitType} {u.move.lastPosi}"));
+
+            // Only those of the band who are not the player can be spawned.
+            g.world.playerUnit = U("f9a");
+            U("f10b").data.unitData.propertyData.beauty = 0;
+            U("f9b").data.unitData.propertyData.beauty = 0;
+            BeautyRanking.GetInstance().RefreshFemaleRankings();
+            Run(StringTable.GetString107());
+            Assert.Equal("f10a", SceneType.battle.unit.units.Last().data.name);
+            Assert.Equal(3, SceneType.battle.unit.units.Count);
         }
 
         public static TheoryData<string, string, string> Spawns => new TheoryData<string, string, string>

@@ -76,6 +76,34 @@ namespace DALRABEX.Tests
 
             g.world.playerUnit = U("m4a");
             Assert.Equal(new[] { "m4b", "m3a" }, Ids(new[] { Rank.GetMaleFeaturedUnit(4), Rank.GetMaleSecondFeaturedUnit(4) }));
+
+            // With nobody unmarried the band's third and fourth stand in, never the player.
+            foreach (var id in new[] { "f8b", "f7a", "f7b" })
+            {
+                U(id).data.unitData.relationData.married = "m8a";
+            }
+            g.world.playerUnit = U("f7a");
+            Assert.Null(Rank.GetFemaleFeaturedUnit(8));
+            Assert.Equal("f7b", Rank.GetFemaleSecondFeaturedUnit(8).data.unitData.unitID);
+        }
+
+        [Fact]
+        public void WithNobodyRankedLuckSkipsTheTopsAndNoFemaleIsFeatured()
+        {
+            foreach (var unit in g.world.unit.GetUnits(false))
+            {
+                unit.data.unitData.propertyData.beauty = 0;
+            }
+            Refresh();
+            LuckEventHandler.ApplyLuckBonuses();
+            Assert.Empty(player.data.luck);
+            Assert.Equal(new[] { StringTable.GetString92(), StringTable.GetString82() }, Host.Functions);
+            Assert.Null(Rank.GetFemaleFeaturedUnit(10));
+            Assert.Null(Rank.GetFemaleSecondFeaturedUnit(10));
+
+            player.data.unitData.propertyData.sex = UnitSexType.Man;
+            LuckEventHandler.ApplyLuckBonuses();
+            Assert.Equal(StringTable.GetString67(), Host.Functions.Last());
         }
 
         [Fact]

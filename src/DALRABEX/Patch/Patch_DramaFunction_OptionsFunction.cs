@@ -71,8 +71,8 @@ namespace DALRABEX.Patch
             commandType = parts[1];
             if (commandType == StringTable.GetString107())
             {
-                // The argument 10 is passed as it stands. A null from either getter throws at
-                // firstUnit.data below.
+                // The argument 10 is passed as it stands. A null from either getter spawns no
+                // unit for it.
                 WorldUnitBase firstUnit = BeautyRanking.GetInstance().GetFemaleFeaturedUnit(10);
                 WorldUnitBase secondUnit = BeautyRanking.GetInstance().GetFemaleSecondFeaturedUnit(10);
                 // Battle positions are offsets from the player's last position, so this needs an
@@ -82,8 +82,14 @@ namespace DALRABEX.Patch
                 // The two units appear 7 to the right of the player, one 2 below and one 2 above.
                 UnityEngine.Vector2 firstPosition = new UnityEngine.Vector2(x + 7f, y - 2f);
                 UnityEngine.Vector2 secondPosition = new UnityEngine.Vector2(x + 7f, y + 2f);
-                SceneType.battle.unit.CreateUnitHuman<UnitCtrlHumanNPC>(firstUnit.data, (UnitType)3, null, null, null).move.SetPosition(firstPosition);
-                SceneType.battle.unit.CreateUnitHuman<UnitCtrlHumanNPC>(secondUnit.data, (UnitType)3, null, null, null).move.SetPosition(secondPosition);
+                if (firstUnit != null)
+                {
+                    SceneType.battle.unit.CreateUnitHuman<UnitCtrlHumanNPC>(firstUnit.data, (UnitType)3, null, null, null).move.SetPosition(firstPosition);
+                }
+                if (secondUnit != null)
+                {
+                    SceneType.battle.unit.CreateUnitHuman<UnitCtrlHumanNPC>(secondUnit.data, (UnitType)3, null, null, null).move.SetPosition(secondPosition);
+                }
             }
             else if (commandType == StringTable.GetString108())
             {

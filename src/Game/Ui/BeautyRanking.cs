@@ -369,10 +369,9 @@ namespace Game.Ui
 			}
 			else
 			{
-				// Reached when no non-player unmarried candidate exists; indexes the full list
-				// directly, so it throws if the band holds fewer than three units, and the unit
-				// returned may be married or the player.
-				worldUnitBase = selected[2];
+				// Reached when no non-player unmarried candidate exists; takes the band's third
+				// unit, which may be married, or null when the band is shorter or it is the player.
+				worldUnitBase = selected.Count > 2 && !IsPlayer(selected[2]) ? selected[2] : null;
 			}
 			return worldUnitBase;
 		}
@@ -424,9 +423,8 @@ namespace Game.Ui
 			}
 			else
 			{
-				// Same fallback as the first pick but one place lower; throws if the band holds
-				// fewer than four units.
-				worldUnitBase = selected[3];
+				// Same fallback as the first pick but one place lower.
+				worldUnitBase = selected.Count > 3 && !IsPlayer(selected[3]) ? selected[3] : null;
 			}
 			return worldUnitBase;
 		}
@@ -693,9 +691,8 @@ namespace Game.Ui
 			}
 			else
 			{
-				// Fallback into the full band list; requires at least three units there, otherwise
-				// the indexer throws.
-				worldUnitBase = selected[2];
+				// Fallback into the full band list, as in the female version.
+				worldUnitBase = selected.Count > 2 && !IsPlayer(selected[2]) ? selected[2] : null;
 			}
 			return worldUnitBase;
 		}
@@ -745,9 +742,8 @@ namespace Game.Ui
 			}
 			else
 			{
-				// Fallback into the full band list; requires at least four units there, otherwise
-				// the indexer throws.
-				worldUnitBase = selected[3];
+				// Fallback into the full band list, as in the female version.
+				worldUnitBase = selected.Count > 3 && !IsPlayer(selected[3]) ? selected[3] : null;
 			}
 			return worldUnitBase;
 		}
@@ -811,9 +807,8 @@ namespace Game.Ui
 		/// </summary>
 		public bool IsPlayerTopMaleRank()
 		{
-			// Indexes the top entry directly; if no male unit qualifies, the list stays empty
-			// after the rebuild and this throws.
-			return GetMaleRankedUnits()[0].data.unitData.unitID == g.world.playerUnit.data.unitData.unitID;
+			// False when no male unit qualifies and the list stays empty after the rebuild.
+			return GetMaleRankedUnits().Count > 0 && GetMaleRankedUnits()[0].data.unitData.unitID == g.world.playerUnit.data.unitData.unitID;
 		}
 		/// <summary>
 		/// 是否排名美男?
@@ -869,8 +864,8 @@ namespace Game.Ui
 		/// </summary>
 		public bool IsPlayerTopFemale()
 		{
-			// Throws when the overall female list is empty, since index 0 is read without a check.
-			return GetFemaleRankedUnits()[0].data.unitData.unitID == g.world.playerUnit.data.unitData.unitID;
+			// False when the overall female list is empty.
+			return GetFemaleRankedUnits().Count > 0 && GetFemaleRankedUnits()[0].data.unitData.unitID == g.world.playerUnit.data.unitData.unitID;
 		}
 		/// <summary>
 		/// 是否排名美女?
@@ -993,29 +988,28 @@ namespace Game.Ui
 			switch (q)
 			{
 				case 2:
-					// Reads index 0 without a count check, so an empty band throws instead of
-					// returning false.
-					result = GetFemaleGrade1To2Units()[0].data.unitData.unitID == targetUnitId;
+					// An empty band gives false.
+					result = GetFemaleGrade1To2Units().Count > 0 && GetFemaleGrade1To2Units()[0].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 4:
-					result = GetFemaleGrade3To4Units()[0].data.unitData.unitID == targetUnitId;
+					result = GetFemaleGrade3To4Units().Count > 0 && GetFemaleGrade3To4Units()[0].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 6:
-					result = GetFemaleGrade5To6Units()[0].data.unitData.unitID == targetUnitId;
+					result = GetFemaleGrade5To6Units().Count > 0 && GetFemaleGrade5To6Units()[0].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 8:
-					result = GetFemaleGrade7To8Units()[0].data.unitData.unitID == targetUnitId;
+					result = GetFemaleGrade7To8Units().Count > 0 && GetFemaleGrade7To8Units()[0].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 10:
-					result = GetFemaleGrade9To10Units()[0].data.unitData.unitID == targetUnitId;
+					result = GetFemaleGrade9To10Units().Count > 0 && GetFemaleGrade9To10Units()[0].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 100:
-					result = GetFemaleRankedUnits()[0].data.unitData.unitID == targetUnitId;
+					result = GetFemaleRankedUnits().Count > 0 && GetFemaleRankedUnits()[0].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 3:
@@ -1190,27 +1184,27 @@ namespace Game.Ui
 			switch (q)
 			{
 				case 2:
-					result = GetMaleGrade1To2Units()[0].data.unitData.unitID == targetUnitId;
+					result = GetMaleGrade1To2Units().Count > 0 && GetMaleGrade1To2Units()[0].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 4:
-					result = GetMaleGrade3To4Units()[0].data.unitData.unitID == targetUnitId;
+					result = GetMaleGrade3To4Units().Count > 0 && GetMaleGrade3To4Units()[0].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 6:
-					result = GetMaleGrade5To6Units()[0].data.unitData.unitID == targetUnitId;
+					result = GetMaleGrade5To6Units().Count > 0 && GetMaleGrade5To6Units()[0].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 8:
-					result = GetMaleGrade7To8Units()[0].data.unitData.unitID == targetUnitId;
+					result = GetMaleGrade7To8Units().Count > 0 && GetMaleGrade7To8Units()[0].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 10:
-					result = GetMaleGrade9To10Units()[0].data.unitData.unitID == targetUnitId;
+					result = GetMaleGrade9To10Units().Count > 0 && GetMaleGrade9To10Units()[0].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 100:
-					result = GetMaleRankedUnits()[0].data.unitData.unitID == targetUnitId;
+					result = GetMaleRankedUnits().Count > 0 && GetMaleRankedUnits()[0].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 3:

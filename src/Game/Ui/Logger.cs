@@ -46,12 +46,14 @@ namespace Game.Ui
             {
                 i.CreateAction(new UnitActionLuckAdd(115010007));
             }
-            // Index 0 is taken as the top male; an empty male ranking throws here and stops every
-            // female and player step below.
-            BeautyRanking.GetInstance().GetMaleRankedUnits()[0].CreateAction(new UnitActionLuckAdd(115010008));
-            // The top unit swaps the base male luck for the top-rank luck, so this must run after
-            // the loops above have added the base one.
-            BeautyRanking.GetInstance().GetMaleRankedUnits()[0].CreateAction(new UnitActionLuckDel(115010007));
+            // Index 0 is taken as the top male; an empty male ranking has none.
+            if (BeautyRanking.GetInstance().GetMaleRankedUnits().Count > 0)
+            {
+                BeautyRanking.GetInstance().GetMaleRankedUnits()[0].CreateAction(new UnitActionLuckAdd(115010008));
+                // The top unit swaps the base male luck for the top-rank luck, so this must run after
+                // the loops above have added the base one.
+                BeautyRanking.GetInstance().GetMaleRankedUnits()[0].CreateAction(new UnitActionLuckDel(115010007));
+            }
             // The player is cleared of both male luck ids even when the player is in the male
             // lists, so the player's luck comes only from the sex-specific branch below.
             g.world.playerUnit.CreateAction(new UnitActionLuckDel(115010008));
@@ -80,10 +82,12 @@ namespace Game.Ui
             {
                 i.CreateAction(new UnitActionLuckAdd(115010005));
             }
-            // Same as the male case: an empty female ranking throws here, before any player luck
-            // is granted.
-            BeautyRanking.GetInstance().GetFemaleRankedUnits()[0].CreateAction(new UnitActionLuckAdd(115010006));
-            BeautyRanking.GetInstance().GetFemaleRankedUnits()[0].CreateAction(new UnitActionLuckDel(115010005));
+            // Same as the male case: an empty female ranking has no top unit.
+            if (BeautyRanking.GetInstance().GetFemaleRankedUnits().Count > 0)
+            {
+                BeautyRanking.GetInstance().GetFemaleRankedUnits()[0].CreateAction(new UnitActionLuckAdd(115010006));
+                BeautyRanking.GetInstance().GetFemaleRankedUnits()[0].CreateAction(new UnitActionLuckDel(115010005));
+            }
             // The player is again cleared of both female ids, so player luck always depends on the
             // branch below.
             g.world.playerUnit.CreateAction(new UnitActionLuckDel(115010006));

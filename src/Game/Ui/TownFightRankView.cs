@@ -97,8 +97,9 @@ namespace Game.Ui
 
             var bgTitle = UiBuilder.CreateImage(SpriteTool.GetSprite(StringTable.GetString46(), StringTable.GetString155()));
             bgTitle.transform.SetParent(jsbRankPanel.transform, false);
-            // The Chinese title gets a wider background (470 versus 220) to fit its text.
-            if (g.data.globle.gameSetting.languageType == LanguageType.cn)
+            // The Russian title gets a wider background (470 versus 220) to fit its text, as in
+            // TownFightRankPanel.
+            if (g.data.globle.gameSetting.languageType == LanguageType.rus)
             {
                 bgTitle.GetComponent<RectTransform>().sizeDelta = new Vector2(470f, 40f);
             }
