@@ -60,12 +60,7 @@ namespace DALRABEX.Tests
         public void TopOfAnEmptyListDecidesFalse()
         {
             Host.TrueConditions.Add(StringTable.GetString142());
-            foreach (var unit in g.world.unit.GetUnits(false))
-            {
-                unit.data.unitData.propertyData.beauty = 0;
-            }
-            BeautyRanking.GetInstance().RefreshFemaleRankings();
-            BeautyRanking.GetInstance().RefreshMaleRankings();
+            RankNobody();
             string top = StringTable.GetString147();
             Assert.False(UnitConditionTool.Condition(Cmd(top, StringTable.GetString99(), StringTable.GetString99(), "4", Keep)));
             Assert.False(UnitConditionTool.Condition(Cmd(top, StringTable.GetString99(), StringTable.GetString116(), "4", Keep)));

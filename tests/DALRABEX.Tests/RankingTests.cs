@@ -90,11 +90,7 @@ namespace DALRABEX.Tests
         [Fact]
         public void WithNobodyRankedLuckSkipsTheTopsAndNoFemaleIsFeatured()
         {
-            foreach (var unit in g.world.unit.GetUnits(false))
-            {
-                unit.data.unitData.propertyData.beauty = 0;
-            }
-            Refresh();
+            RankNobody();
             LuckEventHandler.ApplyLuckBonuses();
             Assert.Empty(player.data.luck);
             Assert.Equal(new[] { StringTable.GetString92(), StringTable.GetString82() }, Host.Functions);

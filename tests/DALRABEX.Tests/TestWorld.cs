@@ -44,6 +44,17 @@ namespace DALRABEX.Tests
         protected static WorldUnitBase Unit(string id, int beauty, int grade) =>
             Host.AddUnit(id, id[0] == 'm' ? UnitSexType.Man : UnitSexType.Woman, beauty, grade);
 
+        /// <summary>Takes every unit's beauty to 0 and rebuilds the rankings, which are then empty.</summary>
+        protected static void RankNobody()
+        {
+            foreach (var unit in g.world.unit.GetUnits(false))
+            {
+                unit.data.unitData.propertyData.beauty = 0;
+            }
+            BeautyRanking.GetInstance().RefreshFemaleRankings();
+            BeautyRanking.GetInstance().RefreshMaleRankings();
+        }
+
         protected static WorldUnitBase U(string id) => g.world.unit.GetUnit(id, false);
 
         /// <summary>A mod drama command or condition term: the prefix and the parts, joined with '_'.</summary>
