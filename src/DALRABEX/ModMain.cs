@@ -116,7 +116,7 @@ namespace DALRABEX
                 unitLeft = BeautyRanking.GetInstance().GetFemaleFeaturedUnit(10),
                 unitRight = BeautyRanking.GetInstance().GetFemaleSecondFeaturedUnit(10)
             });
-            if (SettingsStore.Instance().GameObjectFactory())
+            if (SettingsStore.Instance().IsModeOn())
             {
                 DramaFunctionTool.OptionsFunction(StringTable.GetString30());
             }

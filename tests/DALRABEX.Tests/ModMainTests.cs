@@ -89,7 +89,7 @@ namespace DALRABEX.Tests
             Assert.Equal(1, SettingsStore.Instance().GetToggle());
             SettingsStore.Instance().SetMode(2);
             Assert.Equal(2, g.data.obj.GetInt(SettingsStore.ToggleKey, SettingsStore.ModeKey));
-            Assert.False(SettingsStore.Instance().GameObjectFactory());
+            Assert.False(SettingsStore.Instance().IsModeOn());
         }
 
         [Theory]

@@ -17,7 +17,7 @@ namespace Game.Ui
 		internal NpcInfoPanel2(EGameTypeData.OpenUIEnd data)
 		{
 			// When this setting is off, nothing is added and the fields stay null.
-			if (!SettingsStore.Instance().GameObjectFactory())
+			if (!SettingsStore.Instance().IsModeOn())
 			{
 				return;
 			}

@@ -35,7 +35,7 @@ namespace Game.Ui
         /// <summary>
         /// Returns true only when the stored mode is exactly 1.
         /// </summary>
-        internal bool GameObjectFactory()
+        internal bool IsModeOn()
         {
             if (g.data.obj.GetInt(ToggleKey, ModeKey) == 1)
                 return true;
