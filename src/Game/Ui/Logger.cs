@@ -113,7 +113,7 @@ namespace Game.Ui
                 }
                 // Set when the player is found in the bracket for the current grade or in the
                 // overall male ranking; either one grants the lesser player luck once.
-                bool t = false;
+                bool ranked = false;
                 // Grades come in pairs, so grades 1 and 2 share one bracket, 3 and 4 the next, up
                 // to 9 and 10; any grade outside 1 to 10 checks no bracket and relies only on the
                 // overall ranking.
@@ -122,70 +122,70 @@ namespace Game.Ui
                     case 1:
                         if (BeautyRanking.GetInstance().ContainsPlayerMaleGrade1To2())
                         {
-                            t = true;
+                            ranked = true;
                             UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString70() + GameTool.LS(StringTable.GetString71()) + StringTable.GetString72());
                         }
                         break;
                     case 2:
                         if (BeautyRanking.GetInstance().ContainsPlayerMaleGrade1To2())
                         {
-                            t = true;
+                            ranked = true;
                             UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString70() + GameTool.LS(StringTable.GetString71()) + StringTable.GetString72());
                         }
                         break;
                     case 3:
                         if (BeautyRanking.GetInstance().ContainsPlayerMaleGrade3To4())
                         {
-                            t = true;
+                            ranked = true;
                             UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString70() + GameTool.LS(StringTable.GetString73()) + StringTable.GetString72());
                         }
                         break;
                     case 4:
                         if (BeautyRanking.GetInstance().ContainsPlayerMaleGrade3To4())
                         {
-                            t = true;
+                            ranked = true;
                             UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString70() + GameTool.LS(StringTable.GetString73()) + StringTable.GetString72());
                         }
                         break;
                     case 5:
                         if (BeautyRanking.GetInstance().ContainsPlayerMaleGrade5To6())
                         {
-                            t = true;
+                            ranked = true;
                             UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString70() + GameTool.LS(StringTable.GetString74()) + StringTable.GetString72());
                         }
                         break;
                     case 6:
                         if (BeautyRanking.GetInstance().ContainsPlayerMaleGrade5To6())
                         {
-                            t = true;
+                            ranked = true;
                             UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString70() + GameTool.LS(StringTable.GetString74()) + StringTable.GetString72());
                         }
                         break;
                     case 7:
                         if (BeautyRanking.GetInstance().ContainsPlayerMaleGrade7To8())
                         {
-                            t = true;
+                            ranked = true;
                             UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString70() + GameTool.LS(StringTable.GetString75()) + StringTable.GetString72());
                         }
                         break;
                     case 8:
                         if (BeautyRanking.GetInstance().ContainsPlayerMaleGrade7To8())
                         {
-                            t = true;
+                            ranked = true;
                             UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString70() + GameTool.LS(StringTable.GetString75()) + StringTable.GetString72());
                         }
                         break;
                     case 9:
                         if (BeautyRanking.GetInstance().ContainsPlayerMaleGrade9To10())
                         {
-                            t = true;
+                            ranked = true;
                             UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString70() + GameTool.LS(StringTable.GetString76()) + StringTable.GetString72());
                         }
                         break;
                     case 10:
                         if (BeautyRanking.GetInstance().ContainsPlayerMaleGrade9To10())
                         {
-                            t = true;
+                            ranked = true;
                             UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString70() + GameTool.LS(StringTable.GetString76()) + StringTable.GetString72());
                         }
                         break;
@@ -194,10 +194,10 @@ namespace Game.Ui
                 // two tips but still only one luck grant.
                 if (BeautyRanking.GetInstance().ContainsPlayerMaleRanked())
                 {
-                    t = true;
+                    ranked = true;
                     UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString77() + GameTool.LS(StringTable.GetString78()) + StringTable.GetString72());
                 }
-                if (t)
+                if (ranked)
                 {
                     g.world.playerUnit.CreateAction(new UnitActionLuckAdd(115010003));
                     DramaFunctionTool.OptionsFunction(StringTable.GetString79(), null);
@@ -222,77 +222,77 @@ namespace Game.Ui
                     UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString83()));
                     return;
                 }
-                bool t = false;
+                bool ranked = false;
                 // The same grade pairs as the male branch, checked against the female brackets.
                 switch (g.world.playerUnit.data.dynUnitData.curGrade)
                 {
                     case 1:
                         if (BeautyRanking.GetInstance().ContainsPlayerFemaleGrade1To2())
                         {
-                            t = true;
+                            ranked = true;
                             UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString84() + GameTool.LS(StringTable.GetString85()) + StringTable.GetString72());
                         }
                         break;
                     case 2:
                         if (BeautyRanking.GetInstance().ContainsPlayerFemaleGrade1To2())
                         {
-                            t = true;
+                            ranked = true;
                             UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString84() + GameTool.LS(StringTable.GetString85()) + StringTable.GetString72());
                         }
                         break;
                     case 3:
                         if (BeautyRanking.GetInstance().ContainsPlayerFemaleGrade3To4())
                         {
-                            t = true;
+                            ranked = true;
                             UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString84() + GameTool.LS(StringTable.GetString86()) + StringTable.GetString72());
                         }
                         break;
                     case 4:
                         if (BeautyRanking.GetInstance().ContainsPlayerFemaleGrade3To4())
                         {
-                            t = true;
+                            ranked = true;
                             UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString84() + GameTool.LS(StringTable.GetString86()) + StringTable.GetString72());
                         }
                         break;
                     case 5:
                         if (BeautyRanking.GetInstance().ContainsPlayerFemaleGrade5To6())
                         {
-                            t = true;
+                            ranked = true;
                             UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString84() + GameTool.LS(StringTable.GetString87()) + StringTable.GetString72());
                         }
                         break;
                     case 6:
                         if (BeautyRanking.GetInstance().ContainsPlayerFemaleGrade5To6())
                         {
-                            t = true;
+                            ranked = true;
                             UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString84() + GameTool.LS(StringTable.GetString87()) + StringTable.GetString72());
                         }
                         break;
                     case 7:
                         if (BeautyRanking.GetInstance().ContainsPlayerFemaleGrade7To8())
                         {
-                            t = true;
+                            ranked = true;
                             UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString84() + GameTool.LS(StringTable.GetString88()) + StringTable.GetString72());
                         }
                         break;
                     case 8:
                         if (BeautyRanking.GetInstance().ContainsPlayerFemaleGrade7To8())
                         {
-                            t = true;
+                            ranked = true;
                             UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString84() + GameTool.LS(StringTable.GetString88()) + StringTable.GetString72());
                         }
                         break;
                     case 9:
                         if (BeautyRanking.GetInstance().ContainsPlayerFemaleGrade9To10())
                         {
-                            t = true;
+                            ranked = true;
                             UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString84() + GameTool.LS(StringTable.GetString89()) + StringTable.GetString72());
                         }
                         break;
                     case 10:
                         if (BeautyRanking.GetInstance().ContainsPlayerFemaleGrade9To10())
                         {
-                            t = true;
+                            ranked = true;
                             UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString84() + GameTool.LS(StringTable.GetString89()) + StringTable.GetString72());
                         }
                         break;
@@ -300,10 +300,10 @@ namespace Game.Ui
                 // Checked even after a bracket match: two tips, one luck grant.
                 if (BeautyRanking.GetInstance().ContainsPlayerFemaleRanked())
                 {
-                    t = true;
+                    ranked = true;
                     UICostItemTool.AddTipText(GameTool.LS(StringTable.GetString69()) + StringTable.GetString90() + GameTool.LS(StringTable.GetString91()) + StringTable.GetString72());
                 }
-                if (t)
+                if (ranked)
                 {
                     g.world.playerUnit.CreateAction(new UnitActionLuckAdd(115010001));
                     DramaFunctionTool.OptionsFunction(StringTable.GetString92(), null);
