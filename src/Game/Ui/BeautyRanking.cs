@@ -317,14 +317,14 @@ namespace Game.Ui
 		/// <summary>
 		/// 取得推薦女,優先未婚者,排除玩家
 		/// </summary>
-		/// <param name="p">4,6,8,10</param>
+		/// <param name="band">4,6,8,10</param>
 		/// <returns></returns>
-		public WorldUnitBase GetFemaleFeaturedUnit(int p)
+		public WorldUnitBase GetFemaleFeaturedUnit(int band)
 		{
 			WorldUnitBase worldUnitBase;
 			List<WorldUnitBase> selected;
 
-			switch (p)
+			switch (band)
 			{
 				case 4://容
 					selected = GetFemaleGrade3To4Units();
@@ -351,21 +351,21 @@ namespace Game.Ui
 			// Candidates are narrowed in two tiers: unmarried first, then unmarried with an empty
 			// lover list. Both keep the score order of the band list, so index 0 is the highest
 			// scorer of its tier.
-			List<WorldUnitBase> selected1 = selected.FindAll(IsUnmarried);
-			List<WorldUnitBase> selected2 = selected1.FindAll(HasNoLovers);
-			// The player is removed only after the filters; selected2 is derived from selected1
+			List<WorldUnitBase> unmarried = selected.FindAll(IsUnmarried);
+			List<WorldUnitBase> unattached = unmarried.FindAll(HasNoLovers);
+			// The player is removed only after the filters; unattached is derived from unmarried
 			// before this line, so both lists need their own removal.
-			selected1.RemoveAll(IsPlayer);
-			selected2.RemoveAll(IsPlayer);
+			unmarried.RemoveAll(IsPlayer);
+			unattached.RemoveAll(IsPlayer);
 			// The stricter tier wins: an unmarried unit with no lovers is preferred over an
 			// unmarried one who has lovers.
-			if (selected2.Count > 0)
+			if (unattached.Count > 0)
 			{
-				worldUnitBase = selected2[0];
+				worldUnitBase = unattached[0];
 			}
-			else if (selected1.Count > 0)
+			else if (unmarried.Count > 0)
 			{
-				worldUnitBase = selected1[0];
+				worldUnitBase = unmarried[0];
 			}
 			else
 			{
@@ -378,14 +378,14 @@ namespace Game.Ui
 		/// <summary>
 		/// 取得第二推薦女,優先未婚者,排除玩家
 		/// </summary>
-		/// <param name="p">4,6,8,10</param>
+		/// <param name="band">4,6,8,10</param>
 		/// <returns></returns>
-		public WorldUnitBase GetFemaleSecondFeaturedUnit(int p)
+		public WorldUnitBase GetFemaleSecondFeaturedUnit(int band)
 		{
 			WorldUnitBase worldUnitBase;
 			List<WorldUnitBase> selected;
 
-			switch (p)
+			switch (band)
 			{
 				case 4://容
 					selected = GetFemaleGrade3To4Units();
@@ -407,19 +407,19 @@ namespace Game.Ui
 					selected = GetFemaleGrade9To10Units();
 					break;
 			}
-			List<WorldUnitBase> selected1 = selected.FindAll(IsUnmarried);
-			List<WorldUnitBase> selected2 = selected1.FindAll(HasNoLovers);
-			selected1.RemoveAll(IsPlayer);
-			selected2.RemoveAll(IsPlayer);
+			List<WorldUnitBase> unmarried = selected.FindAll(IsUnmarried);
+			List<WorldUnitBase> unattached = unmarried.FindAll(HasNoLovers);
+			unmarried.RemoveAll(IsPlayer);
+			unattached.RemoveAll(IsPlayer);
 			// The second pick takes index 1 of the same tier, so it differs from the first pick
 			// only while that tier holds two or more units.
-			if (selected2.Count > 1)
+			if (unattached.Count > 1)
 			{
-				worldUnitBase = selected2[1];
+				worldUnitBase = unattached[1];
 			}
-			else if (selected1.Count > 1)
+			else if (unmarried.Count > 1)
 			{
-				worldUnitBase = selected1[1];
+				worldUnitBase = unmarried[1];
 			}
 			else
 			{
@@ -647,14 +647,14 @@ namespace Game.Ui
 		/// <summary>
 		/// 取得推薦男,優先未婚者,排除玩家
 		/// </summary>
-		/// <param name="p">4,6,8,10</param>
+		/// <param name="band">4,6,8,10</param>
 		/// <returns></returns>
-		public WorldUnitBase GetMaleFeaturedUnit(int p)
+		public WorldUnitBase GetMaleFeaturedUnit(int band)
 		{
 			WorldUnitBase worldUnitBase;
 			List<WorldUnitBase> selected;
 
-			switch (p)
+			switch (band)
 			{
 				case 4://容
 					selected = GetMaleGrade3To4Units();
@@ -677,17 +677,17 @@ namespace Game.Ui
 					selected = GetMaleGrade7To8Units();
 					break;
 			}
-			List<WorldUnitBase> selected1 = selected.FindAll(IsUnmarried);
-			List<WorldUnitBase> selected2 = selected1.FindAll(HasNoLovers);
-			selected1.RemoveAll(IsPlayer);
-			selected2.RemoveAll(IsPlayer);
-			if (selected2.Count > 0)
+			List<WorldUnitBase> unmarried = selected.FindAll(IsUnmarried);
+			List<WorldUnitBase> unattached = unmarried.FindAll(HasNoLovers);
+			unmarried.RemoveAll(IsPlayer);
+			unattached.RemoveAll(IsPlayer);
+			if (unattached.Count > 0)
 			{
-				worldUnitBase = selected2[0];
+				worldUnitBase = unattached[0];
 			}
-			else if (selected1.Count > 0)
+			else if (unmarried.Count > 0)
 			{
-				worldUnitBase = selected1[0];
+				worldUnitBase = unmarried[0];
 			}
 			else
 			{
@@ -699,14 +699,14 @@ namespace Game.Ui
 		/// <summary>
 		/// 取得第二推薦男,優先未婚者,排除玩家
 		/// </summary>
-		/// <param name="p">4,6,8,10</param>
+		/// <param name="band">4,6,8,10</param>
 		/// <returns></returns>
-		public WorldUnitBase GetMaleSecondFeaturedUnit(int p)
+		public WorldUnitBase GetMaleSecondFeaturedUnit(int band)
 		{
 			WorldUnitBase worldUnitBase;
 			List<WorldUnitBase> selected;
 
-			switch (p)
+			switch (band)
 			{
 				case 4://容
 					selected = GetMaleGrade3To4Units();
@@ -728,17 +728,17 @@ namespace Game.Ui
 					selected = GetMaleGrade7To8Units();
 					break;
 			}
-			List<WorldUnitBase> selected1 = selected.FindAll(IsUnmarried);
-			List<WorldUnitBase> selected2 = selected1.FindAll(HasNoLovers);
-			selected1.RemoveAll(IsPlayer);
-			selected2.RemoveAll(IsPlayer);
-			if (selected2.Count > 1)
+			List<WorldUnitBase> unmarried = selected.FindAll(IsUnmarried);
+			List<WorldUnitBase> unattached = unmarried.FindAll(HasNoLovers);
+			unmarried.RemoveAll(IsPlayer);
+			unattached.RemoveAll(IsPlayer);
+			if (unattached.Count > 1)
 			{
-				worldUnitBase = selected2[1];
+				worldUnitBase = unattached[1];
 			}
-			else if (selected1.Count > 1)
+			else if (unmarried.Count > 1)
 			{
-				worldUnitBase = selected1[1];
+				worldUnitBase = unmarried[1];
 			}
 			else
 			{
@@ -929,15 +929,15 @@ namespace Game.Ui
 		/// <summary>
 		/// 目標是否在女指定排名中
 		/// </summary>
-		internal bool ContainsTargetInFemaleGroup(WorldUnitBase p, int q)
+		internal bool ContainsTargetInFemaleGroup(WorldUnitBase unit, int band)
 		{
-			targetUnitId = p.data.unitData.unitID;
+			targetUnitId = unit.data.unitData.unitID;
 			bool result = false;
 
-			// q picks the list by the upper grade of a band (2, 4, 6, 8, 10) or 100 for the
+			// band picks the list by the upper grade of a band (2, 4, 6, 8, 10) or 100 for the
 			// overall list. Odd values 3, 5, 7 and 9, and any unlisted value, leave the result
 			// false.
-			switch (q)
+			switch (band)
 			{
 				case 2:
 					result = GetFemaleGrade1To2Units().Exists(IsTargetUnit);
@@ -980,12 +980,12 @@ namespace Game.Ui
 		/// <summary>
 		/// 目標是否為女指定排名的第一名
 		/// </summary>
-		internal bool IsTargetTopInFemaleGroup(WorldUnitBase p, int q)
+		internal bool IsTargetTopInFemaleGroup(WorldUnitBase unit, int band)
 		{
-			targetUnitId = p.data.unitData.unitID;
+			targetUnitId = unit.data.unitData.unitID;
 			bool result = false;
 
-			switch (q)
+			switch (band)
 			{
 				case 2:
 					// An empty band gives false.
@@ -1029,67 +1029,67 @@ namespace Game.Ui
 		/// <summary>
 		/// 目標是否在女指定排名的指定名次
 		/// </summary>
-		internal bool IsTargetAtRankInFemaleGroup(WorldUnitBase p, int q, int r)
+		internal bool IsTargetAtRankInFemaleGroup(WorldUnitBase unit, int band, int place)
 		{
-			targetUnitId = p.data.unitData.unitID;
+			targetUnitId = unit.data.unitData.unitID;
 			bool result = false;
 
-			switch (q)
+			switch (band)
 			{
 				case 2:
-					// r is a 1-based place: r = 1 reads index 0. A place larger than the list
-					// gives false, but r of 0 or below passes this check and the indexer throws.
-					if (GetFemaleGrade1To2Units().Count < r)
+					// place is 1-based: place 1 reads index 0. A place larger than the list gives
+					// false, but a place of 0 or below passes this check and the indexer throws.
+					if (GetFemaleGrade1To2Units().Count < place)
 					{
 						return false;
 					}
 
-					result = GetFemaleGrade1To2Units()[r - 1].data.unitData.unitID == targetUnitId;
+					result = GetFemaleGrade1To2Units()[place - 1].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 4:
-					if (GetFemaleGrade3To4Units().Count < r)
+					if (GetFemaleGrade3To4Units().Count < place)
 					{
 						return false;
 					}
 
-					result = GetFemaleGrade3To4Units()[r - 1].data.unitData.unitID == targetUnitId;
+					result = GetFemaleGrade3To4Units()[place - 1].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 6:
-					if (GetFemaleGrade5To6Units().Count < r)
+					if (GetFemaleGrade5To6Units().Count < place)
 					{
 						return false;
 					}
 
-					result = GetFemaleGrade5To6Units()[r - 1].data.unitData.unitID == targetUnitId;
+					result = GetFemaleGrade5To6Units()[place - 1].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 8:
-					if (GetFemaleGrade7To8Units().Count < r)
+					if (GetFemaleGrade7To8Units().Count < place)
 					{
 						return false;
 					}
 
-					result = GetFemaleGrade7To8Units()[r - 1].data.unitData.unitID == targetUnitId;
+					result = GetFemaleGrade7To8Units()[place - 1].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 10:
-					if (GetFemaleGrade9To10Units().Count < r)
+					if (GetFemaleGrade9To10Units().Count < place)
 					{
 						return false;
 					}
 
-					result = GetFemaleGrade9To10Units()[r - 1].data.unitData.unitID == targetUnitId;
+					result = GetFemaleGrade9To10Units()[place - 1].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 100:
-					if (GetFemaleRankedUnits().Count < r)
+					if (GetFemaleRankedUnits().Count < place)
 					{
 						return false;
 					}
 
-					result = GetFemaleRankedUnits()[r - 1].data.unitData.unitID == targetUnitId;
+					result = GetFemaleRankedUnits()[place - 1].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 3:
@@ -1128,12 +1128,12 @@ namespace Game.Ui
 		/// <summary>
 		/// 目標是否在男指定排名中
 		/// </summary>
-		internal bool ContainsTargetInMaleGroup(WorldUnitBase p, int q)
+		internal bool ContainsTargetInMaleGroup(WorldUnitBase unit, int band)
 		{
-			targetUnitId = p.data.unitData.unitID;
+			targetUnitId = unit.data.unitData.unitID;
 			bool result = false;
 
-			switch (q)
+			switch (band)
 			{
 				case 2:
 					result = GetMaleGrade1To2Units().Exists(IsTargetUnit);
@@ -1176,12 +1176,12 @@ namespace Game.Ui
 		/// <summary>
 		/// 目標是否為男指定排名的第一名
 		/// </summary>
-		internal bool IsTargetTopInMaleGroup(WorldUnitBase p, int q)
+		internal bool IsTargetTopInMaleGroup(WorldUnitBase unit, int band)
 		{
-			targetUnitId = p.data.unitData.unitID;
+			targetUnitId = unit.data.unitData.unitID;
 			bool result = false;
 
-			switch (q)
+			switch (band)
 			{
 				case 2:
 					result = GetMaleGrade1To2Units().Count > 0 && GetMaleGrade1To2Units()[0].data.unitData.unitID == targetUnitId;
@@ -1224,65 +1224,65 @@ namespace Game.Ui
 		/// <summary>
 		/// 目標是否在男指定排名的指定名次
 		/// </summary>
-		internal bool IsTargetAtRankInMaleGroup(WorldUnitBase p, int q, int r)
+		internal bool IsTargetAtRankInMaleGroup(WorldUnitBase unit, int band, int place)
 		{
-			targetUnitId = p.data.unitData.unitID;
+			targetUnitId = unit.data.unitData.unitID;
 			bool result = false;
 
-			switch (q)
+			switch (band)
 			{
 				case 2:
-					if (GetMaleGrade1To2Units().Count < r)
+					if (GetMaleGrade1To2Units().Count < place)
 					{
 						return false;
 					}
 
-					result = GetMaleGrade1To2Units()[r - 1].data.unitData.unitID == targetUnitId;
+					result = GetMaleGrade1To2Units()[place - 1].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 4:
-					if (GetMaleGrade3To4Units().Count < r)
+					if (GetMaleGrade3To4Units().Count < place)
 					{
 						return false;
 					}
 
-					result = GetMaleGrade3To4Units()[r - 1].data.unitData.unitID == targetUnitId;
+					result = GetMaleGrade3To4Units()[place - 1].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 6:
-					if (GetMaleGrade5To6Units().Count < r)
+					if (GetMaleGrade5To6Units().Count < place)
 					{
 						return false;
 					}
 
-					result = GetMaleGrade5To6Units()[r - 1].data.unitData.unitID == targetUnitId;
+					result = GetMaleGrade5To6Units()[place - 1].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 8:
-					if (GetMaleGrade7To8Units().Count < r)
+					if (GetMaleGrade7To8Units().Count < place)
 					{
 						return false;
 					}
 
-					result = GetMaleGrade7To8Units()[r - 1].data.unitData.unitID == targetUnitId;
+					result = GetMaleGrade7To8Units()[place - 1].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 10:
-					if (GetMaleGrade9To10Units().Count < r)
+					if (GetMaleGrade9To10Units().Count < place)
 					{
 						return false;
 					}
 
-					result = GetMaleGrade9To10Units()[r - 1].data.unitData.unitID == targetUnitId;
+					result = GetMaleGrade9To10Units()[place - 1].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 100:
-					if (GetMaleRankedUnits().Count < r)
+					if (GetMaleRankedUnits().Count < place)
 					{
 						return false;
 					}
 
-					result = GetMaleRankedUnits()[r - 1].data.unitData.unitID == targetUnitId;
+					result = GetMaleRankedUnits()[place - 1].data.unitData.unitID == targetUnitId;
 					break;
 
 				case 3:
@@ -1303,90 +1303,90 @@ namespace Game.Ui
 		/// <summary>
 		/// 取得排名結果
 		/// </summary>
-		/// <param name="p">類型:1男/0女</param>
-		/// <param name="q">屬性編號</param>
-		/// <param name="r">排名</param>
+		/// <param name="sex">類型:1男/0女</param>
+		/// <param name="band">屬性編號</param>
+		/// <param name="place">排名</param>
 		/// <returns></returns>
-		internal WorldUnitBase GetUnitAtRank(int p, int q, int r)
+		internal WorldUnitBase GetUnitAtRank(int sex, int band, int place)
 		{
-			// p selects the sex, 0 for female and 1 for male; any other value returns null.
+			// sex is 0 for female and 1 for male; any other value returns null.
 			WorldUnitBase result = null;
 
-			if (p == 0)
+			if (sex == 0)
 			{
-				result = GetFemaleUnitAtRank(q, r);
+				result = GetFemaleUnitAtRank(band, place);
 			}
-			else if (p == 1)
+			else if (sex == 1)
 			{
-				result = GetMaleUnitAtRank(q, r);
+				result = GetMaleUnitAtRank(band, place);
 			}
 			return result;
 		}
 		/// <summary>
 		/// 取得指定排名的女
 		/// </summary>
-		/// <param name="p">屬性編號</param>
-		/// <param name="q">排名</param>
-		internal WorldUnitBase GetFemaleUnitAtRank(int p, int q)
+		/// <param name="band">屬性編號</param>
+		/// <param name="place">排名</param>
+		internal WorldUnitBase GetFemaleUnitAtRank(int band, int place)
 		{
 			WorldUnitBase result = null;
 
-			switch (p)
+			switch (band)
 			{
 				case 2:
-					// q is 1-based, as in the place checks; past the end of the list this returns
+					// place is 1-based, as in the place checks; past the end of the list this returns
 					// null, and for odd or unlisted band numbers the result stays null as well.
-					if (GetFemaleGrade1To2Units().Count < q)
+					if (GetFemaleGrade1To2Units().Count < place)
 					{
 						return null;
 					}
 
-					result = GetFemaleGrade1To2Units()[q - 1];
+					result = GetFemaleGrade1To2Units()[place - 1];
 					break;
 
 				case 4:
-					if (GetFemaleGrade3To4Units().Count < q)
+					if (GetFemaleGrade3To4Units().Count < place)
 					{
 						return null;
 					}
 
-					result = GetFemaleGrade3To4Units()[q - 1];
+					result = GetFemaleGrade3To4Units()[place - 1];
 					break;
 
 				case 6:
-					if (GetFemaleGrade5To6Units().Count < q)
+					if (GetFemaleGrade5To6Units().Count < place)
 					{
 						return null;
 					}
 
-					result = GetFemaleGrade5To6Units()[q - 1];
+					result = GetFemaleGrade5To6Units()[place - 1];
 					break;
 
 				case 8:
-					if (GetFemaleGrade7To8Units().Count < q)
+					if (GetFemaleGrade7To8Units().Count < place)
 					{
 						return null;
 					}
 
-					result = GetFemaleGrade7To8Units()[q - 1];
+					result = GetFemaleGrade7To8Units()[place - 1];
 					break;
 
 				case 10:
-					if (GetFemaleGrade9To10Units().Count < q)
+					if (GetFemaleGrade9To10Units().Count < place)
 					{
 						return null;
 					}
 
-					result = GetFemaleGrade9To10Units()[q - 1];
+					result = GetFemaleGrade9To10Units()[place - 1];
 					break;
 
 				case 100:
-					if (GetFemaleRankedUnits().Count < q)
+					if (GetFemaleRankedUnits().Count < place)
 					{
 						return null;
 					}
 
-					result = GetFemaleRankedUnits()[q - 1];
+					result = GetFemaleRankedUnits()[place - 1];
 					break;
 
 				case 3:
@@ -1406,66 +1406,66 @@ namespace Game.Ui
 		/// <summary>
 		/// 取得指定排名的男
 		/// </summary>
-		/// <param name="p">屬性編號</param>
-		/// <param name="q">排名</param>
-		internal WorldUnitBase GetMaleUnitAtRank(int p, int q)
+		/// <param name="band">屬性編號</param>
+		/// <param name="place">排名</param>
+		internal WorldUnitBase GetMaleUnitAtRank(int band, int place)
 		{
 			WorldUnitBase result = null;
 
-			switch (p)
+			switch (band)
 			{
 				case 2:
-					if (GetMaleGrade1To2Units().Count < q)
+					if (GetMaleGrade1To2Units().Count < place)
 					{
 						return null;
 					}
 
-					result = GetMaleGrade1To2Units()[q - 1];
+					result = GetMaleGrade1To2Units()[place - 1];
 					break;
 
 				case 4:
-					if (GetMaleGrade3To4Units().Count < q)
+					if (GetMaleGrade3To4Units().Count < place)
 					{
 						return null;
 					}
 
-					result = GetMaleGrade3To4Units()[q - 1];
+					result = GetMaleGrade3To4Units()[place - 1];
 					break;
 
 				case 6:
-					if (GetMaleGrade5To6Units().Count < q)
+					if (GetMaleGrade5To6Units().Count < place)
 					{
 						return null;
 					}
 
-					result = GetMaleGrade5To6Units()[q - 1];
+					result = GetMaleGrade5To6Units()[place - 1];
 					break;
 
 				case 8:
-					if (GetMaleGrade7To8Units().Count < q)
+					if (GetMaleGrade7To8Units().Count < place)
 					{
 						return null;
 					}
 
-					result = GetMaleGrade7To8Units()[q - 1];
+					result = GetMaleGrade7To8Units()[place - 1];
 					break;
 
 				case 10:
-					if (GetMaleGrade9To10Units().Count < q)
+					if (GetMaleGrade9To10Units().Count < place)
 					{
 						return null;
 					}
 
-					result = GetMaleGrade9To10Units()[q - 1];
+					result = GetMaleGrade9To10Units()[place - 1];
 					break;
 
 				case 100:
-					if (GetMaleRankedUnits().Count < q)
+					if (GetMaleRankedUnits().Count < place)
 					{
 						return null;
 					}
 
-					result = GetMaleRankedUnits()[q - 1];
+					result = GetMaleRankedUnits()[place - 1];
 					break;
 
 				case 3:
