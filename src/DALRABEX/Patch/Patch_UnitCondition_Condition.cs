@@ -62,28 +62,28 @@ namespace DALRABEX.Patch
         /// field 3 picks the female or male group, and the later fields carry numbers and a flag. A
         /// term with too few fields throws IndexOutOfRangeException.
         /// </summary>
-        private static bool CheckJsbUnitCondition(UnitCondition _entity, string conditionString)
+        private static bool CheckJsbUnitCondition(UnitCondition unitCondition, string conditionString)
         {
             Logger.LogInfo(StringTable.GetString144() + conditionString);
-            var prefix = conditionString.Split('_');
+            var parts = conditionString.Split('_');
             var result = false;
-            var conditionType = prefix[1];
+            var conditionType = parts[1];
             // Unknown kinds are logged and count as false.
             if (conditionType == StringTable.GetString145())
             {
-                result = CheckJsbHasIntimacy(_entity, conditionString, prefix);
+                result = CheckJsbInAnyGroup(unitCondition, conditionString, parts);
             }
             else if (conditionType == StringTable.GetString146())
             {
-                result = CheckJsbBeautyLevel(_entity, conditionString, prefix);
+                result = CheckJsbBeautyLevel(unitCondition, conditionString, parts);
             }
             else if (conditionType == StringTable.GetString147())
             {
-                result = CheckJsbTopRank(_entity, conditionString, prefix);
+                result = CheckJsbTopRank(unitCondition, conditionString, parts);
             }
             else if (conditionType == StringTable.GetString148())
             {
-                result = CheckJsbFemaleOrMale(_entity, conditionString, prefix);
+                result = CheckJsbAtRank(unitCondition, conditionString, parts);
             }
             else
             {
@@ -97,53 +97,53 @@ namespace DALRABEX.Patch
         /// Checks whether the unit appears in any female or male ranking group. Field 4 sets the
         /// polarity: only the table value keeps the result, and any other value inverts it.
         /// </summary>
-        private static bool CheckJsbHasIntimacy(UnitCondition _entity, string conditionString, string[] prefix)
+        private static bool CheckJsbInAnyGroup(UnitCondition unitCondition, string conditionString, string[] parts)
         {
             WorldUnitBase jsbCheckObj;
             // Field 2 picks the unit: the player, the condition's unitB, or its unitC. An unknown
             // selector, or a missing unit, makes the check false before the polarity flag is
             // applied.
-            if (prefix[2] == StringTable.GetString99())
+            if (parts[2] == StringTable.GetString99())
             {
                 jsbCheckObj = g.world.playerUnit;
             }
-            else if (prefix[2] == StringTable.GetString116())
+            else if (parts[2] == StringTable.GetString116())
             {
-                jsbCheckObj = _entity.data.unitB;
+                jsbCheckObj = unitCondition.data.unitB;
             }
-            else if (prefix[2] == StringTable.GetString117())
+            else if (parts[2] == StringTable.GetString117())
             {
-                jsbCheckObj = _entity.data.unitC;
+                jsbCheckObj = unitCondition.data.unitC;
             }
             else
             {
-                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString151() + prefix[2]);
+                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString151() + parts[2]);
                 return false;
             }
 
             if (jsbCheckObj == null)
             {
-                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString152() + prefix[2]);
+                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString152() + parts[2]);
                 return false;
             }
 
             var result = false;
             // An unknown group selector logs an error, but result stays false and still goes
             // through the inversion below, so the term can come out true.
-            if (prefix[3] == StringTable.GetString99())
+            if (parts[3] == StringTable.GetString99())
             {
                 result = BeautyRanking.GetInstance().ContainsTargetInFemaleGroups(jsbCheckObj);
             }
-            else if (prefix[3] == StringTable.GetString116())
+            else if (parts[3] == StringTable.GetString116())
             {
                 result = BeautyRanking.GetInstance().ContainsTargetInMaleGroups(jsbCheckObj);
             }
             else
             { 
-                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString151() + prefix[3]);
+                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString151() + parts[3]);
             }
 
-            if (prefix[4] == StringTable.GetString116())
+            if (parts[4] == StringTable.GetString116())
             {
                 return result;
             }
@@ -157,51 +157,51 @@ namespace DALRABEX.Patch
         /// Checks whether the unit is in the group at the level given in field 4. Field 5 is the
         /// polarity flag.
         /// </summary>
-        private static bool CheckJsbBeautyLevel(UnitCondition _entity, string conditionString, string[] prefix)
+        private static bool CheckJsbBeautyLevel(UnitCondition unitCondition, string conditionString, string[] parts)
         {
             WorldUnitBase jsbCheckObj;
-            if (prefix[2] == StringTable.GetString99())
+            if (parts[2] == StringTable.GetString99())
             {
                 jsbCheckObj = g.world.playerUnit;
             }
-            else if (prefix[2] == StringTable.GetString116())
+            else if (parts[2] == StringTable.GetString116())
             {
-                jsbCheckObj = _entity.data.unitB;
+                jsbCheckObj = unitCondition.data.unitB;
             }
-            else if (prefix[2] == StringTable.GetString117())
+            else if (parts[2] == StringTable.GetString117())
             {
-                jsbCheckObj = _entity.data.unitC;
+                jsbCheckObj = unitCondition.data.unitC;
             }
             else
             {
-                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString151() + prefix[2]);
+                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString151() + parts[2]);
                 return false;
             }
             
             if (jsbCheckObj == null)
             {
-                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString152() + prefix[2]);
+                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString152() + parts[2]);
                 return false;
             }
 
             var result = false;
             // int.Parse throws FormatException on a non-numeric field, and that exception escapes
             // the Harmony prefix.
-            var level = int.Parse(prefix[4]);
-            if (prefix[3] == StringTable.GetString99())
+            var level = int.Parse(parts[4]);
+            if (parts[3] == StringTable.GetString99())
             {
                 result = BeautyRanking.GetInstance().ContainsTargetInFemaleGroup(jsbCheckObj, level);
             }
-            else if (prefix[3] == StringTable.GetString116())
+            else if (parts[3] == StringTable.GetString116())
             {
                 result = BeautyRanking.GetInstance().ContainsTargetInMaleGroup(jsbCheckObj, level);
             }
             else
             {
-                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString151() + prefix[3]);
+                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString151() + parts[3]);
             }
 
-            if (prefix[5] == StringTable.GetString116())
+            if (parts[5] == StringTable.GetString116())
             {
                 return result;
             }
@@ -215,49 +215,49 @@ namespace DALRABEX.Patch
         /// Checks whether the unit is top of the group at the level given in field 4. Field 5 is
         /// the polarity flag.
         /// </summary>
-        private static bool CheckJsbTopRank(UnitCondition _entity, string conditionString, string[] prefix)
+        private static bool CheckJsbTopRank(UnitCondition unitCondition, string conditionString, string[] parts)
         {
             WorldUnitBase jsbCheckObj;
-            if (prefix[2] == StringTable.GetString99())
+            if (parts[2] == StringTable.GetString99())
             {
                 jsbCheckObj = g.world.playerUnit;
             }
-            else if (prefix[2] == StringTable.GetString116())
+            else if (parts[2] == StringTable.GetString116())
             {
-                jsbCheckObj = _entity.data.unitB;
+                jsbCheckObj = unitCondition.data.unitB;
             }
-            else if (prefix[2] == StringTable.GetString117())
+            else if (parts[2] == StringTable.GetString117())
             {
-                jsbCheckObj = _entity.data.unitC;
+                jsbCheckObj = unitCondition.data.unitC;
             }
             else
             {
-                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString151() + prefix[2]);
+                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString151() + parts[2]);
                 return false;
             }
 
             if (jsbCheckObj == null)
             {
-                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString152() + prefix[2]);
+                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString152() + parts[2]);
                 return false;
             }
 
             var result = false;
-            var level = int.Parse(prefix[4]);
-            if (prefix[3] == StringTable.GetString99())
+            var level = int.Parse(parts[4]);
+            if (parts[3] == StringTable.GetString99())
             {
                 result = BeautyRanking.GetInstance().IsTargetTopInFemaleGroup(jsbCheckObj, level);
             }
-            else if (prefix[3] == StringTable.GetString116())
+            else if (parts[3] == StringTable.GetString116())
             {
                 result = BeautyRanking.GetInstance().IsTargetTopInMaleGroup(jsbCheckObj, level);
             }
             else
             {
-                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString151() + prefix[3]);
+                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString151() + parts[3]);
             }
 
-            if (prefix[5] == StringTable.GetString116())
+            if (parts[5] == StringTable.GetString116())
             {
                 return result;
             }
@@ -272,50 +272,50 @@ namespace DALRABEX.Patch
         /// field 6 is the polarity flag. This kind needs the most fields, at least seven, for
         /// example "x_k_u_g_1_3_f".
         /// </summary>
-        private static bool CheckJsbFemaleOrMale(UnitCondition _entity, string conditionString, string[] prefix)
+        private static bool CheckJsbAtRank(UnitCondition unitCondition, string conditionString, string[] parts)
         {
             WorldUnitBase jsbCheckObj;
-            if (prefix[2] == StringTable.GetString99())
+            if (parts[2] == StringTable.GetString99())
             {
                 jsbCheckObj = g.world.playerUnit;
             }
-            else if (prefix[2] == StringTable.GetString116())
+            else if (parts[2] == StringTable.GetString116())
             {
-                jsbCheckObj = _entity.data.unitB;
+                jsbCheckObj = unitCondition.data.unitB;
             }
-            else if (prefix[2] == StringTable.GetString117())
+            else if (parts[2] == StringTable.GetString117())
             {
-                jsbCheckObj = _entity.data.unitC;
+                jsbCheckObj = unitCondition.data.unitC;
             }
             else
             {
-                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString151() + prefix[2]);
+                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString151() + parts[2]);
                 return false;
             }
 
             if (jsbCheckObj == null)
             {
-                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString152() + prefix[2]);
+                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString152() + parts[2]);
                 return false;
             }
 
             var result = false;
-            var level1 = int.Parse(prefix[4]);
-            var level2 = int.Parse(prefix[5]);
-            if (prefix[3] == StringTable.GetString99())
+            var level = int.Parse(parts[4]);
+            var place = int.Parse(parts[5]);
+            if (parts[3] == StringTable.GetString99())
             {
-                result = BeautyRanking.GetInstance().IsTargetAtRankInFemaleGroup(jsbCheckObj, level1, level2);
+                result = BeautyRanking.GetInstance().IsTargetAtRankInFemaleGroup(jsbCheckObj, level, place);
             }
-            else if (prefix[3] == StringTable.GetString116())
+            else if (parts[3] == StringTable.GetString116())
             {
-                result = BeautyRanking.GetInstance().IsTargetAtRankInMaleGroup(jsbCheckObj, level1, level2);
+                result = BeautyRanking.GetInstance().IsTargetAtRankInMaleGroup(jsbCheckObj, level, place);
             }
             else
             {
-                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString151() + prefix[3]);
+                Logger.LogError(StringTable.GetString150() + conditionString + StringTable.GetString151() + parts[3]);
             }
 
-            if (prefix[6] == StringTable.GetString116())
+            if (parts[6] == StringTable.GetString116())
             {
                 return result;
             }
