@@ -67,8 +67,7 @@ namespace DALRABEX.Patch
         /// </summary>
         private static void HandleCommand(DramaFunction dramaFunction, string command, string[] parts)
         {
-            string commandType;
-            commandType = parts[1];
+            string commandType = parts[1];
             if (commandType == StringTable.GetString107())
             {
                 // The argument 10 is passed as it stands. A null from either getter spawns no
@@ -178,7 +177,7 @@ namespace DALRABEX.Patch
             UnityEngine.Vector2 rightPosition = new UnityEngine.Vector2(x + 5f, y);
             UnityEngine.Vector2 upperRightPosition = new UnityEngine.Vector2(x + 5f, y + 2f);
             string kind = parts[2];
-            if (!(kind == StringTable.GetString116()))
+            if (kind != StringTable.GetString116())
             {
                 if (kind == StringTable.GetString117())
                 {
@@ -338,8 +337,8 @@ namespace DALRABEX.Patch
                 else
                 {
                     // Any parse failure falls to the catch below and shows the generic error tip.
-                    int assassinateLevel = int.Parse(parts[3]);
-                    WorldUnitExtensions.SetUnitValue(worldUnitBase, assassinateLevel);
+                    int value = int.Parse(parts[3]);
+                    WorldUnitExtensions.SetUnitValue(worldUnitBase, value);
                 }
             }
             catch (System.Exception ex)
