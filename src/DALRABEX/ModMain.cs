@@ -44,7 +44,7 @@ namespace DALRABEX
 
             #region 1帧后反复调用
             // The timer is kept in a field so Destroy can stop it.
-            timerCoroutine1 = g.timer.Frame(new Action(delegate
+            timerCoroutine = g.timer.Frame(new Action(delegate
             {
             }), 1, true);
             #endregion
@@ -129,7 +129,7 @@ namespace DALRABEX
         public void Destroy()
         {
             // Each Off here undoes an On from Init.
-            g.timer.Stop(timerCoroutine1);
+            g.timer.Stop(timerCoroutine);
             g.events.Off(EGameType.OpenUIEnd, onOpenUIEnd);
             g.events.Off(EGameType.WorldRunStart, onWorldRunStart);
             g.events.Off(EGameType.WorldRunEnd, onWorldRunEnd);
@@ -138,7 +138,7 @@ namespace DALRABEX
         }
 
         //声明一个用来计时的协程
-        TimerCoroutine timerCoroutine1;
+        TimerCoroutine timerCoroutine;
 
         //声明用来储存void类型的委托
         Il2CppSystem.Action<ETypeData> onOpenUIEnd;
