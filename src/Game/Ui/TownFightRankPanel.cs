@@ -15,11 +15,11 @@ namespace Game.Ui
 
         private List<WorldUnitBase> datalist;
 
-        private int CityId;
+        private int cityId;
 
-        private string objCityName;
+        private string cityName;
 
-        private int count;
+        private int rankType;
 
         private TownFightRankPanel()
         {
@@ -32,12 +32,12 @@ namespace Game.Ui
         }
 
         /// <summary>
-        /// The argument is stored in count before it is resolved. Cards use count to detect the
-        /// special list, which is the one opened with 100, so this order matters.
+        /// The argument is stored in rankType before it is resolved. Cards use rankType to detect
+        /// the special list, which is the one opened with 100, so this order matters.
         /// </summary>
-        public void Open(int CurCityId)//创建城镇评分界面大小等
+        public void Open(int page)//创建城镇评分界面大小等
         {
-			count = CurCityId;
+			rankType = page;
 
 			rank = g.ui.OpenUI<UITownFightRank>(UIType.TownFightRank);//创建城镇评分界面
 
@@ -51,73 +51,73 @@ namespace Game.Ui
 
             // A value of 1 means the player's current area, while 100 and every other value are
             // used directly as the area id. The first and last branches behave the same.
-            if (CurCityId == 100)
+            if (page == 100)
             {
-                CityId = CurCityId;
+                cityId = page;
             }
-            else if (CurCityId == 1)
+            else if (page == 1)
             {
-                CityId = g.world.playerUnit.data.unitData.pointGridData.areaBaseID;
+                cityId = g.world.playerUnit.data.unitData.pointGridData.areaBaseID;
             }
             else
             {
-                CityId = CurCityId;
+                cityId = page;
             }
 
             // The area id picks which unit list and heading to use. Ids 9 and 10 share one list
             // and heading, and any id not listed here, including 100, falls back to the full
             // ranked list.
-            switch (CityId)
+            switch (cityId)
             {
                 case 2:
                     datalist = BeautyRanking.GetInstance().GetFemaleGrade1To2Units();
-                    objCityName = GameTool.LS(StringTable.GetString85());
+                    cityName = GameTool.LS(StringTable.GetString85());
                     break;
                 case 4:
                     datalist = BeautyRanking.GetInstance().GetFemaleGrade3To4Units();
-                    objCityName = GameTool.LS(StringTable.GetString86());
+                    cityName = GameTool.LS(StringTable.GetString86());
                     break;
                 case 6:
                     datalist = BeautyRanking.GetInstance().GetFemaleGrade5To6Units();
-                    objCityName = GameTool.LS(StringTable.GetString87());
+                    cityName = GameTool.LS(StringTable.GetString87());
                     break;
                 case 8:
                     datalist = BeautyRanking.GetInstance().GetFemaleGrade7To8Units();
-                    objCityName = GameTool.LS(StringTable.GetString88());
+                    cityName = GameTool.LS(StringTable.GetString88());
                     break;
                 case 9:
                     datalist = BeautyRanking.GetInstance().GetFemaleGrade9To10Units();
-                    objCityName = GameTool.LS(StringTable.GetString89());
+                    cityName = GameTool.LS(StringTable.GetString89());
                     break;
 
 				case 10:
 					datalist = BeautyRanking.GetInstance().GetFemaleGrade9To10Units();
-					objCityName = GameTool.LS(StringTable.GetString89());
+					cityName = GameTool.LS(StringTable.GetString89());
 					break;
 				default:
                     datalist = BeautyRanking.GetInstance().GetFemaleRankedUnits();
-                    objCityName = GameTool.LS(StringTable.GetString91());
+                    cityName = GameTool.LS(StringTable.GetString91());
                     break;
             }
 
-            GameObject ConditionBgimag = UiBuilder.CreateImage(SpriteTool.GetSprite(StringTable.GetString46(), StringTable.GetString155()));//添加背景图片图片
-			ConditionBgimag.transform.SetParent(rank.transform, false);
+            GameObject titleBackground = UiBuilder.CreateImage(SpriteTool.GetSprite(StringTable.GetString46(), StringTable.GetString155()));//添加背景图片图片
+			titleBackground.transform.SetParent(rank.transform, false);
 			// Russian text gets a wider heading background (470x40 instead of 220x40) so that the
 			// longer label fits.
 			if (g.data.globle.gameSetting.languageType == LanguageType.rus)
 			{
-				ConditionBgimag.GetComponent<RectTransform>().sizeDelta = new Vector2(870 - 400, 90 - 50);//改变背 景图片大小
+				titleBackground.GetComponent<RectTransform>().sizeDelta = new Vector2(470, 40);//改变背 景图片大小
 			}
 			else
 			{
-				ConditionBgimag.GetComponent<RectTransform>().sizeDelta = new Vector2(420 - 200, 90 - 50);
+				titleBackground.GetComponent<RectTransform>().sizeDelta = new Vector2(220, 40);
 			}
 
-			ConditionBgimag.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 430);//添加背景图片位置
-            ConditionBgimag.GetComponent<Image>().color = new Color(1, 1, 1, 1);
+			titleBackground.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 430);//添加背景图片位置
+            titleBackground.GetComponent<Image>().color = new Color(1, 1, 1, 1);
 
-            GameObject title = UiBuilder.CreateText(objCityName, ConditionBgimag.GetComponent<RectTransform>().sizeDelta, 0);//在背景图片上添加城镇标题
-            title.transform.SetParent(ConditionBgimag.transform, false);
+            GameObject title = UiBuilder.CreateText(cityName, titleBackground.GetComponent<RectTransform>().sizeDelta, 0);//在背景图片上添加城镇标题
+            title.transform.SetParent(titleBackground.transform, false);
             title.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
             title.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);//设置标题的坐标位置
             title.GetComponent<Text>().fontSize = 25;//设置字号
@@ -153,7 +153,7 @@ namespace Game.Ui
 			{
 				// Ranks start at 1 and follow list order, so the list must already be sorted by
 				// score. The tag of 0 selects official titles.
-				UnitCardBuilder.Build(content, datalist[i], i + 1, count, 0);//添加至角色排名
+				UnitCardBuilder.Build(content, datalist[i], i + 1, rankType, 0);//添加至角色排名
 			}
 		}
 

@@ -31,12 +31,12 @@ namespace Game.Ui
         }
 
         /// <summary>
-        /// _type selects the list. 1 uses the player's current area ID, and any other value, 100
+        /// page selects the list. 1 uses the player's current area ID, and any other value, 100
         /// included, is used as the area ID itself.
         /// </summary>
-        public void Open(int _type)
+        public void Open(int page)
         {
-            rankType = _type;
+            rankType = page;
             // The panel is opened before the area is resolved. If opening returns null, the method
             // logs and stops, and the list and title keep their earlier values.
             jsbRankPanel = g.ui.OpenUI<UITownFightRank>(UIType.TownFightRank);
@@ -47,18 +47,18 @@ namespace Game.Ui
                 return;
             }
 
-            if (_type == 100) 
+            if (page == 100) 
             {
-                this.areaBaseID = _type;
+                this.areaBaseID = page;
             }
-            else if (_type == 1)
+            else if (page == 1)
             {
                 // Needs g.world.playerUnit to be set; it is dereferenced without a check.
                 this.areaBaseID = g.world.playerUnit.data.unitData.pointGridData.areaBaseID;
             }
             else
             {
-                this.areaBaseID = _type;
+                this.areaBaseID = page;
             }
 
             // Areas 2, 4, 6 and 8 each map to a two-grade band, and 9 and 10 share the 9–10 band.
@@ -123,7 +123,7 @@ namespace Game.Ui
             this.jsbRankPanelData = UiBuilder.CreateScrollView(new Vector2(780f, 840f), Switch.On, Level.High, new Vector2(0f, 10f), default(Vector2));
             this.jsbRankPanelData.transform.SetParent(jsbRankPanel.transform, false);
             this.jsbRankPanelData.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, -50f);
-            var sp_content = this.jsbRankPanelData.GetComponent<ScrollRect>().content;
+            var content = this.jsbRankPanelData.GetComponent<ScrollRect>().content;
 
 
             // The list methods must return a non-null list; Count is read here and again in
@@ -131,7 +131,7 @@ namespace Game.Ui
             Logger.LogInfo(StringTable.GetString156() + this.jsbRankPanelDataList.Count);
 
             Logger.LogInfo(StringTable.GetString157());
-            this.Populate(sp_content);
+            this.Populate(content);
             Logger.LogInfo(StringTable.GetString158());
         }
 
@@ -139,13 +139,13 @@ namespace Game.Ui
         /// Builds one card per unit with a 1-based rank, so index 0 shows as rank 1. An empty list
         /// adds nothing.
         /// </summary>
-        public void Populate(Transform pd)
+        public void Populate(Transform content)
         { 
             if (this.jsbRankPanelDataList.Count > 0)
             {
                 for (int i = 0; i < this.jsbRankPanelDataList.Count; i++)
                 {
-                    UnitCardBuilder.Build(pd, this.jsbRankPanelDataList[i], i + 1, this.rankType, 1);
+                    UnitCardBuilder.Build(content, this.jsbRankPanelDataList[i], i + 1, this.rankType, 1);
                 }
             }
         }
