@@ -28,49 +28,49 @@ namespace Game.Ui
 			{
 				return;
 			}
-			GameObject zh = new GameObject();
-			zh.transform.SetParent(this.npcInfo.transform, false);
-			zh.AddComponent<Image>();
-			zh.GetComponent<Image>().sprite = SpriteTool.GetSprite(StringTables.StringTable.GetString46(), StringTables.StringTable.GetString61());
-			zh.AddComponent<RectTransform>();
+			GameObject button = new GameObject();
+			button.transform.SetParent(this.npcInfo.transform, false);
+			button.AddComponent<Image>();
+			button.GetComponent<Image>().sprite = SpriteTool.GetSprite(StringTables.StringTable.GetString46(), StringTables.StringTable.GetString61());
+			button.AddComponent<RectTransform>();
 
 			// English labels are longer, so the button is 110 wide instead of 80. The label child
 			// copies this width below.
 			if (g.data.globle.gameSetting.languageType == LanguageType.English)//英文字母太多了，刷新一遍长度才对
 			{
-				zh.GetComponent<RectTransform>().sizeDelta = new Vector2(110f, 30f);
+				button.GetComponent<RectTransform>().sizeDelta = new Vector2(110f, 30f);
 			}
 			else
 			{
-				zh.GetComponent<RectTransform>().sizeDelta = new Vector2(80f, 30f);
+				button.GetComponent<RectTransform>().sizeDelta = new Vector2(80f, 30f);
 			}
-			zh.GetComponent<RectTransform>().anchoredPosition = new Vector2(-760f, -150f);
-			zh.AddComponent<Button>();
-			zh.GetComponent<Button>().onClick.AddListener(new Action(this.ShowValueEditor));
-			GameObject zh1 = new GameObject();
-			zh1.transform.SetParent(zh.transform, false);
-			zh1.AddComponent<RectTransform>();
-			zh1.GetComponent<RectTransform>().sizeDelta = zh.GetComponent<RectTransform>().sizeDelta;
-			zh1.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
-			zh1.AddComponent<Text>();
-			zh1.GetComponent<Text>().font = UiBuilder.GetFont(0);
-			zh1.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-			zh1.GetComponent<Text>().color = Color.black;
-			zh1.GetComponent<Text>().fontSize = 16;
-			zh1.GetComponent<Text>().text = GameTool.LS(StringTables.StringTable.GetString160());
-			GameObject zh2 = new GameObject();
-			zh2.transform.SetParent(this.npcInfo.transform, false);
-			zh2.AddComponent<Text>();
-			zh2.GetComponent<Text>().font = UiBuilder.GetFont(0);
-			zh2.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-			zh2.GetComponent<Text>().color = Color.white;
-			zh2.GetComponent<Text>().fontSize = 17;
+			button.GetComponent<RectTransform>().anchoredPosition = new Vector2(-760f, -150f);
+			button.AddComponent<Button>();
+			button.GetComponent<Button>().onClick.AddListener(new Action(this.ShowValueEditor));
+			GameObject buttonLabel = new GameObject();
+			buttonLabel.transform.SetParent(button.transform, false);
+			buttonLabel.AddComponent<RectTransform>();
+			buttonLabel.GetComponent<RectTransform>().sizeDelta = button.GetComponent<RectTransform>().sizeDelta;
+			buttonLabel.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
+			buttonLabel.AddComponent<Text>();
+			buttonLabel.GetComponent<Text>().font = UiBuilder.GetFont(0);
+			buttonLabel.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+			buttonLabel.GetComponent<Text>().color = Color.black;
+			buttonLabel.GetComponent<Text>().fontSize = 16;
+			buttonLabel.GetComponent<Text>().text = GameTool.LS(StringTables.StringTable.GetString160());
+			GameObject scoreText = new GameObject();
+			scoreText.transform.SetParent(this.npcInfo.transform, false);
+			scoreText.AddComponent<Text>();
+			scoreText.GetComponent<Text>().font = UiBuilder.GetFont(0);
+			scoreText.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+			scoreText.GetComponent<Text>().color = Color.white;
+			scoreText.GetComponent<Text>().fontSize = 17;
 			// The score is computed once here and is not refreshed after an edit in the value
 			// dialog.
-			zh2.GetComponent<Text>().text = BeautyRanking.ComputeRankScore(this.unit).ToString();
-			zh2.AddComponent<RectTransform>();
-			zh2.GetComponent<RectTransform>().sizeDelta = new Vector2(90f, 32f);
-			zh2.GetComponent<RectTransform>().anchoredPosition = new Vector2(-695f, -150f);
+			scoreText.GetComponent<Text>().text = BeautyRanking.ComputeRankScore(this.unit).ToString();
+			scoreText.AddComponent<RectTransform>();
+			scoreText.GetComponent<RectTransform>().sizeDelta = new Vector2(90f, 32f);
+			scoreText.GetComponent<RectTransform>().anchoredPosition = new Vector2(-695f, -150f);
 		}
 
 		/// <summary>
@@ -82,126 +82,126 @@ namespace Game.Ui
 			// Disables hotkeys while the dialog is open. Every closing path must set this back to
 			// 0, or the keys stay blocked.
 			UIMask.disableFastKey = 1;
-			GameObject zh = new GameObject();
-			zh.transform.SetParent(this.npcInfo.transform, false);
-			zh.AddComponent<RectTransform>();
+			GameObject overlay = new GameObject();
+			overlay.transform.SetParent(this.npcInfo.transform, false);
+			overlay.AddComponent<RectTransform>();
 			// A 4096×2160 backdrop at 80% black covers the whole window and dims it, which keeps
 			// clicks from reaching the controls underneath.
-			zh.GetComponent<RectTransform>().sizeDelta = new Vector2(4096f, 2160f);
-			zh.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
-			zh.AddComponent<Image>();
-			zh.GetComponent<Image>().color = new Color(0, 0, 0, 0.8f);
-			GameObject zh1 = new GameObject();
-			zh1.transform.SetParent(zh.transform, false);
-			zh1.AddComponent<Image>();
-			zh1.GetComponent<Image>().sprite = SpriteTool.GetSpriteBigTex(StringTables.StringTable.GetString162());
-			zh1.AddComponent<RectTransform>();
-			zh1.GetComponent<RectTransform>().sizeDelta = new Vector2(1204f, 653.333f);
-			zh1.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
-			GameObject zh2 = UiBuilder.CreateImage(SpriteTool.GetSprite(StringTables.StringTable.GetString46(), StringTables.StringTable.GetString163()));
-			zh2.transform.SetParent(zh1.transform, false);
-			zh2.GetComponent<RectTransform>().sizeDelta = new Vector2(200f, 40f);
-			zh2.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 242f);
-			GameObject zh3 = UiBuilder.CreateText(GameTool.LS(StringTables.StringTable.GetString164()), zh2.GetComponent<RectTransform>().sizeDelta, 1);
-			zh3.transform.SetParent(zh2.transform, false);
-			zh3.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
-			zh3.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-			zh3.GetComponent<Text>().fontSize = 25;
-			zh3.GetComponent<Text>().color = Color.white;
-			GameObject zh4 = new GameObject();
-			zh4.transform.SetParent(zh1.transform, false);
-			zh4.AddComponent<Text>();
-			zh4.GetComponent<Text>().font = UiBuilder.GetFont(1);
-			zh4.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-			zh4.GetComponent<Text>().color = Color.black;
-			zh4.GetComponent<Text>().fontSize = 20;
-			zh4.GetComponent<Text>().lineSpacing = 1.5f;
-			string text = GameTool.LS(StringTables.StringTable.GetString165());
+			overlay.GetComponent<RectTransform>().sizeDelta = new Vector2(4096f, 2160f);
+			overlay.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
+			overlay.AddComponent<Image>();
+			overlay.GetComponent<Image>().color = new Color(0, 0, 0, 0.8f);
+			GameObject dialog = new GameObject();
+			dialog.transform.SetParent(overlay.transform, false);
+			dialog.AddComponent<Image>();
+			dialog.GetComponent<Image>().sprite = SpriteTool.GetSpriteBigTex(StringTables.StringTable.GetString162());
+			dialog.AddComponent<RectTransform>();
+			dialog.GetComponent<RectTransform>().sizeDelta = new Vector2(1204f, 653.333f);
+			dialog.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
+			GameObject titleBackground = UiBuilder.CreateImage(SpriteTool.GetSprite(StringTables.StringTable.GetString46(), StringTables.StringTable.GetString163()));
+			titleBackground.transform.SetParent(dialog.transform, false);
+			titleBackground.GetComponent<RectTransform>().sizeDelta = new Vector2(200f, 40f);
+			titleBackground.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 242f);
+			GameObject titleText = UiBuilder.CreateText(GameTool.LS(StringTables.StringTable.GetString164()), titleBackground.GetComponent<RectTransform>().sizeDelta, 1);
+			titleText.transform.SetParent(titleBackground.transform, false);
+			titleText.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
+			titleText.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+			titleText.GetComponent<Text>().fontSize = 25;
+			titleText.GetComponent<Text>().color = Color.white;
+			GameObject descriptionText = new GameObject();
+			descriptionText.transform.SetParent(dialog.transform, false);
+			descriptionText.AddComponent<Text>();
+			descriptionText.GetComponent<Text>().font = UiBuilder.GetFont(1);
+			descriptionText.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+			descriptionText.GetComponent<Text>().color = Color.black;
+			descriptionText.GetComponent<Text>().fontSize = 20;
+			descriptionText.GetComponent<Text>().lineSpacing = 1.5f;
+			string description = GameTool.LS(StringTables.StringTable.GetString165());
 			// The placeholder text is replaced with the unit's base score wrapped between two
 			// table strings.
-			text = text.Replace(StringTables.StringTable.GetString166(), StringTables.StringTable.GetString167() + BeautyRanking.ComputeBaseRankScore(this.unit) + StringTables.StringTable.GetString72());
-			zh4.GetComponent<Text>().text = text;
-			zh4.AddComponent<RectTransform>();
-			zh4.GetComponent<RectTransform>().sizeDelta = new Vector2(800, 200);
-			zh4.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 100f);
-			GameObject zh5 = new GameObject();
-			zh5.transform.SetParent(zh1.transform, false);
-			zh5.AddComponent<Text>();
-			zh5.GetComponent<Text>().font = UiBuilder.GetFont(1);
-			zh5.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-			zh5.GetComponent<Text>().color = Color.black;
-			zh5.GetComponent<Text>().fontSize = 22;
-			zh5.GetComponent<Text>().text = GameTool.LS(StringTables.StringTable.GetString168());
-			zh5.AddComponent<RectTransform>();
-			zh5.GetComponent<RectTransform>().sizeDelta = new Vector2(150f, 32f);
-			zh5.GetComponent<RectTransform>().anchoredPosition = new Vector2(-130f, -50f);
+			description = description.Replace(StringTables.StringTable.GetString166(), StringTables.StringTable.GetString167() + BeautyRanking.ComputeBaseRankScore(this.unit) + StringTables.StringTable.GetString72());
+			descriptionText.GetComponent<Text>().text = description;
+			descriptionText.AddComponent<RectTransform>();
+			descriptionText.GetComponent<RectTransform>().sizeDelta = new Vector2(800, 200);
+			descriptionText.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 100f);
+			GameObject valueLabel = new GameObject();
+			valueLabel.transform.SetParent(dialog.transform, false);
+			valueLabel.AddComponent<Text>();
+			valueLabel.GetComponent<Text>().font = UiBuilder.GetFont(1);
+			valueLabel.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+			valueLabel.GetComponent<Text>().color = Color.black;
+			valueLabel.GetComponent<Text>().fontSize = 22;
+			valueLabel.GetComponent<Text>().text = GameTool.LS(StringTables.StringTable.GetString168());
+			valueLabel.AddComponent<RectTransform>();
+			valueLabel.GetComponent<RectTransform>().sizeDelta = new Vector2(150f, 32f);
+			valueLabel.GetComponent<RectTransform>().anchoredPosition = new Vector2(-130f, -50f);
 			// The field is pre-filled with the unit's current stored value, which is a separate
 			// number from the score shown on the info window.
-			GameObject zh6 = UiBuilder.CreateInputField(null, SpriteTool.GetSprite(StringTables.StringTable.GetString46(), StringTables.StringTable.GetString169()), WorldUnitExtensions.GetUnitValue(this.unit).ToString());
-			zh6.transform.SetParent(zh1.transform, false);
+			GameObject valueInput = UiBuilder.CreateInputField(null, SpriteTool.GetSprite(StringTables.StringTable.GetString46(), StringTables.StringTable.GetString169()), WorldUnitExtensions.GetUnitValue(this.unit).ToString());
+			valueInput.transform.SetParent(dialog.transform, false);
 			// Integer content type limits what can be typed, but the text is still parsed again on
 			// confirm.
-			zh6.GetComponent<InputField>().contentType = InputField.ContentType.IntegerNumber;
-			zh6.GetComponent<RectTransform>().sizeDelta = new Vector2(100f, 50f);
-			zh6.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, -50f);
-			GameObject zh7 = new GameObject();
-			zh7.transform.SetParent(zh1.transform, false);
-			zh7.AddComponent<Image>();
-			zh7.GetComponent<Image>().sprite = SpriteTool.GetSprite(StringTables.StringTable.GetString46(), StringTables.StringTable.GetString61());
-			zh7.AddComponent<RectTransform>();
-			zh7.GetComponent<RectTransform>().sizeDelta = new Vector2(80f, 40f);
-			zh7.GetComponent<RectTransform>().anchoredPosition = new Vector2(200f, -240f);
-			zh7.AddComponent<Button>();
-			zh7.GetComponent<Button>().onClick.AddListener((Action)delegate
+			valueInput.GetComponent<InputField>().contentType = InputField.ContentType.IntegerNumber;
+			valueInput.GetComponent<RectTransform>().sizeDelta = new Vector2(100f, 50f);
+			valueInput.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, -50f);
+			GameObject confirmButton = new GameObject();
+			confirmButton.transform.SetParent(dialog.transform, false);
+			confirmButton.AddComponent<Image>();
+			confirmButton.GetComponent<Image>().sprite = SpriteTool.GetSprite(StringTables.StringTable.GetString46(), StringTables.StringTable.GetString61());
+			confirmButton.AddComponent<RectTransform>();
+			confirmButton.GetComponent<RectTransform>().sizeDelta = new Vector2(80f, 40f);
+			confirmButton.GetComponent<RectTransform>().anchoredPosition = new Vector2(200f, -240f);
+			confirmButton.AddComponent<Button>();
+			confirmButton.GetComponent<Button>().onClick.AddListener((Action)delegate
 			{
-				string text1 = zh6.GetComponent<InputField>().text.Trim();
+				string input = valueInput.GetComponent<InputField>().text.Trim();
 				int value;
 				// Empty input, a lone sign, or a number outside the int range fails TryParse. In
 				// that case the value is left unchanged, but the dialog still closes.
-				if (!string.IsNullOrEmpty(text1) && int.TryParse(text1, out value))
+				if (!string.IsNullOrEmpty(input) && int.TryParse(input, out value))
 				{
 					WorldUnitExtensions.SetUnitValue(this.unit, value);
 				}
 				UIMask.disableFastKey = 0;
-				GameObject.Destroy(zh);
+				GameObject.Destroy(overlay);
 			});
-			GameObject zh8 = new GameObject();
-			zh8.transform.SetParent(zh7.transform, false);
-			zh8.AddComponent<RectTransform>();
-			zh8.GetComponent<RectTransform>().sizeDelta = zh7.GetComponent<RectTransform>().sizeDelta;
-			zh8.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
-			zh8.AddComponent<Text>();
-			zh8.GetComponent<Text>().font = UiBuilder.GetFont(1);
-			zh8.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-			zh8.GetComponent<Text>().color = Color.black;
-			zh8.GetComponent<Text>().fontSize = 22;
-			zh8.GetComponent<Text>().text = GameTool.LS(StringTables.StringTable.GetString170());
-			GameObject zh9 = new GameObject();
-			zh9.transform.SetParent(zh1.transform, false);
-			zh9.AddComponent<Image>();
-			zh9.GetComponent<Image>().sprite = SpriteTool.GetSprite(StringTables.StringTable.GetString46(), StringTables.StringTable.GetString61());
-			zh9.AddComponent<RectTransform>();
-			zh9.GetComponent<RectTransform>().sizeDelta = new Vector2(80f, 40f);
-			zh9.GetComponent<RectTransform>().anchoredPosition = new Vector2(-200f, -240f);
-			zh9.transform.SetParent(zh1.transform, false);
-			zh9.AddComponent<Button>();
+			GameObject confirmLabel = new GameObject();
+			confirmLabel.transform.SetParent(confirmButton.transform, false);
+			confirmLabel.AddComponent<RectTransform>();
+			confirmLabel.GetComponent<RectTransform>().sizeDelta = confirmButton.GetComponent<RectTransform>().sizeDelta;
+			confirmLabel.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
+			confirmLabel.AddComponent<Text>();
+			confirmLabel.GetComponent<Text>().font = UiBuilder.GetFont(1);
+			confirmLabel.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+			confirmLabel.GetComponent<Text>().color = Color.black;
+			confirmLabel.GetComponent<Text>().fontSize = 22;
+			confirmLabel.GetComponent<Text>().text = GameTool.LS(StringTables.StringTable.GetString170());
+			GameObject cancelButton = new GameObject();
+			cancelButton.transform.SetParent(dialog.transform, false);
+			cancelButton.AddComponent<Image>();
+			cancelButton.GetComponent<Image>().sprite = SpriteTool.GetSprite(StringTables.StringTable.GetString46(), StringTables.StringTable.GetString61());
+			cancelButton.AddComponent<RectTransform>();
+			cancelButton.GetComponent<RectTransform>().sizeDelta = new Vector2(80f, 40f);
+			cancelButton.GetComponent<RectTransform>().anchoredPosition = new Vector2(-200f, -240f);
+			cancelButton.transform.SetParent(dialog.transform, false);
+			cancelButton.AddComponent<Button>();
 			// Cancel closes the dialog without writing anything.
-			zh9.GetComponent<Button>().onClick.AddListener((Action)delegate
+			cancelButton.GetComponent<Button>().onClick.AddListener((Action)delegate
 			{
 				UIMask.disableFastKey = 0;
-				UnityEngine.Object.Destroy(zh);
+				UnityEngine.Object.Destroy(overlay);
 			});
-			GameObject zh10 = new GameObject();
-			zh10.transform.SetParent(zh9.transform, false);
-			zh10.AddComponent<RectTransform>();
-			zh10.GetComponent<RectTransform>().sizeDelta = zh9.GetComponent<RectTransform>().sizeDelta;
-			zh10.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
-			zh10.AddComponent<Text>();
-			zh10.GetComponent<Text>().font = UiBuilder.GetFont(1);
-			zh10.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-			zh10.GetComponent<Text>().color = Color.black;
-			zh10.GetComponent<Text>().fontSize = 22;
-			zh10.GetComponent<Text>().text = GameTool.LS(StringTables.StringTable.GetString171());
+			GameObject cancelLabel = new GameObject();
+			cancelLabel.transform.SetParent(cancelButton.transform, false);
+			cancelLabel.AddComponent<RectTransform>();
+			cancelLabel.GetComponent<RectTransform>().sizeDelta = cancelButton.GetComponent<RectTransform>().sizeDelta;
+			cancelLabel.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
+			cancelLabel.AddComponent<Text>();
+			cancelLabel.GetComponent<Text>().font = UiBuilder.GetFont(1);
+			cancelLabel.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+			cancelLabel.GetComponent<Text>().color = Color.black;
+			cancelLabel.GetComponent<Text>().fontSize = 22;
+			cancelLabel.GetComponent<Text>().text = GameTool.LS(StringTables.StringTable.GetString171());
 		}
     }
 }
