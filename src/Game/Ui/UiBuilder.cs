@@ -131,7 +131,7 @@ namespace Game.Ui
         /// Builds a screen-space overlay canvas scaled from a 1920x1080 reference; the default
         /// argument is a sentinel that requests an auto-increasing sorting order.
         /// </summary>
-        public static GameObject CreateCanvas(int sortingOrder = -2147483648)
+        public static GameObject CreateCanvas(int sortingOrder = int.MinValue)
         {
             var canvasObject = new GameObject(StringTables.StringTable.GetString41());
             canvasObject.AddComponent<RectTransform>();
