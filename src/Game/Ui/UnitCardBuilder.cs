@@ -7,14 +7,14 @@ namespace Game.Ui
 {
     /// <summary>
     /// Builds one ranking card for a character and parents it under the given list content. The
-    /// card uses the character's own score, grade, sect and post, and the list-level ranking, count
-    /// and tag only pick the rank badge and the title wording.
+    /// card uses the character's own score, grade, sect and post, and the list-level ranking,
+    /// rank type and tag only pick the rank badge and the title wording.
     /// </summary>
     class UnitCardBuilder
     {
 
 		// 添加列表对象
-		public static void Build(Transform parent, WorldUnitBase npcCard, int ranking, int count, int tag)
+		public static void Build(Transform parent, WorldUnitBase npcCard, int ranking, int rankType, int tag)
 		{
 
 			// 创建显示角色信息的游戏对象
@@ -58,12 +58,12 @@ namespace Game.Ui
             top.GetComponent<RectTransform>().anchoredPosition = new Vector2(-670, -75);
 
             // 创建显示排名的文本并设置为排名背景的子对象
-            GameObject ranking2 = UiBuilder.CreateText(ranking.ToString(), top.GetComponent<RectTransform>().sizeDelta, 0);
-            ranking2.transform.SetParent(top.transform, false);//设置排名背景和头像位置
-            ranking2.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-            ranking2.GetComponent<Text>().color = Color.white;
-            ranking2.GetComponent<Text>().fontSize = 20;
-            ranking2.GetComponent<RectTransform>().anchoredPosition = new Vector2(-0, 1);
+            GameObject rankText = UiBuilder.CreateText(ranking.ToString(), top.GetComponent<RectTransform>().sizeDelta, 0);
+            rankText.transform.SetParent(top.transform, false);//设置排名背景和头像位置
+            rankText.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+            rankText.GetComponent<Text>().color = Color.white;
+            rankText.GetComponent<Text>().fontSize = 20;
+            rankText.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 1);
 
             // 创建显示卡片图片的图像对象
             GameObject cardImage = UiBuilder.CreateImage(SpriteTool.GetSpriteBigTex(StringTable.GetString178()));
@@ -120,44 +120,44 @@ namespace Game.Ui
 
             // 创建显示角色评分的文本并设置为卡片图片的子对象
             int curPoint = BeautyRanking.ComputeRankScore(npcCard);
-            GameObject point = UiBuilder.CreateText(StringTable.GetString6(), new Vector2(240, 60), 0);
-            point.transform.SetParent(cardImage.transform, false);//设置背景图片和评分位置
-            point.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-            point.GetComponent<Text>().fontSize = 20;
+            GameObject titleText = UiBuilder.CreateText(StringTable.GetString6(), new Vector2(240, 60), 0);
+            titleText.transform.SetParent(cardImage.transform, false);//设置背景图片和评分位置
+            titleText.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+            titleText.GetComponent<Text>().fontSize = 20;
             // This call also recolours the title text as a side effect, so it must run after the
             // Text component exists and before it is shown.
-            String name = GetRankTitle(curPoint, ranking, point, count, tag);
-            point.GetComponent<Text>().text = name;
-            point.GetComponent<RectTransform>().anchoredPosition = new Vector2(40, 50);
+            string rankTitle = GetRankTitle(curPoint, ranking, titleText, rankType, tag);
+            titleText.GetComponent<Text>().text = rankTitle;
+            titleText.GetComponent<RectTransform>().anchoredPosition = new Vector2(40, 50);
 
             string showPoint = GameTool.LS(StringTable.GetString179()) + curPoint.ToString();
-            GameObject piont2 = UiBuilder.CreateText(showPoint, new Vector2(240, 60), 0);
-            piont2.transform.SetParent(cardImage.transform, false);//设置背景图片和评分数字位置
-            piont2.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-            piont2.GetComponent<Text>().color = Color.black;
-            piont2.GetComponent<Text>().fontSize = 16;
-            piont2.GetComponent<RectTransform>().anchoredPosition = new Vector2(40, 10);
-            piont2.gameObject.AddComponent<UISkyTipEffect>().InitData(GameTool.LS(StringTable.GetString180()), new Vector3());
+            GameObject scoreText = UiBuilder.CreateText(showPoint, new Vector2(240, 60), 0);
+            scoreText.transform.SetParent(cardImage.transform, false);//设置背景图片和评分数字位置
+            scoreText.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+            scoreText.GetComponent<Text>().color = Color.black;
+            scoreText.GetComponent<Text>().fontSize = 16;
+            scoreText.GetComponent<RectTransform>().anchoredPosition = new Vector2(40, 10);
+            scoreText.gameObject.AddComponent<UISkyTipEffect>().InitData(GameTool.LS(StringTable.GetString180()), new Vector3());
 
-            piont2.AddComponent<Button>().onClick.AddListener((Action)(() =>
+            scoreText.AddComponent<Button>().onClick.AddListener((Action)(() =>
             {
                 g.ui.OpenUI<UINPCInfo>(UIType.NPCInfo).InitData(npcCard, false);
             }));
 
 			// 创建显示角色门派的文本并设置为卡片图片的子对象
-			GameObject title2 = UiBuilder.CreateText(title, new Vector2(240, 60), 0);
-            title2.transform.SetParent(cardImage.transform, false);//设置背景图片和职业位置          
-            title2.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-            title2.GetComponent<Text>().color = new Color32(78, 51, 12, 255);
-            title2.GetComponent<Text>().fontSize = 18;
-            title2.GetComponent<RectTransform>().anchoredPosition = new Vector2(190, 50);
+			GameObject schoolText = UiBuilder.CreateText(title, new Vector2(240, 60), 0);
+            schoolText.transform.SetParent(cardImage.transform, false);//设置背景图片和职业位置          
+            schoolText.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+            schoolText.GetComponent<Text>().color = new Color32(78, 51, 12, 255);
+            schoolText.GetComponent<Text>().fontSize = 18;
+            schoolText.GetComponent<RectTransform>().anchoredPosition = new Vector2(190, 50);
 
-			GameObject CardName = UiBuilder.CreateText(postName, new Vector2(240, 60), 0);
-			CardName.transform.SetParent(cardImage.transform, false);//设置背景图片和职位位置          
-			CardName.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-			CardName.GetComponent<Text>().color = Color.black;
-			CardName.GetComponent<Text>().fontSize = 16;
-			CardName.GetComponent<RectTransform>().anchoredPosition = new Vector2(190, 10);
+			GameObject postText = UiBuilder.CreateText(postName, new Vector2(240, 60), 0);
+			postText.transform.SetParent(cardImage.transform, false);//设置背景图片和职位位置          
+			postText.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+			postText.GetComponent<Text>().color = Color.black;
+			postText.GetComponent<Text>().fontSize = 16;
+			postText.GetComponent<RectTransform>().anchoredPosition = new Vector2(190, 10);
 
         }
 
@@ -165,14 +165,14 @@ namespace Game.Ui
 		/// A tag of 0 selects the official title table, and any other value selects the consort
 		/// table.
 		/// </summary>
-		private static string GetRankTitle(int curPoint, int ranking, GameObject point, int count, int tag)
+		private static string GetRankTitle(int curPoint, int ranking, GameObject titleText, int rankType, int tag)
         {
             if (tag == 0)
             {
-				return GetOfficialTitle(curPoint, ranking, point, count);
+				return GetOfficialTitle(curPoint, ranking, titleText, rankType);
             }
 
-			return GetConsortTitle(curPoint, ranking, point, count);
+			return GetConsortTitle(curPoint, ranking, titleText, rankType);
         }
 
 		/// <summary>
@@ -180,7 +180,7 @@ namespace Game.Ui
 		/// 599, and below 520. For example, a score of 690 falls in the second band. The blue
 		/// channel rises 0x0C, 0x16, 0x20, 0x2A, 0x34 as the band drops.
 		/// </summary>
-		private static string GetOfficialTitle(int curPoint, int ranking, GameObject point, int count)//职位评分计算
+		private static string GetOfficialTitle(int curPoint, int ranking, GameObject titleText, int rankType)//职位评分计算
         {
             Color color;
             string name;
@@ -212,12 +212,12 @@ namespace Game.Ui
             }
             // The top-ranked character on the list opened with 100 gets a special title and colour
             // that replace the band result whatever the score is.
-            if (ranking == 1 && count == 100)
+            if (ranking == 1 && rankType == 100)
             {
                 name = GameTool.LS(StringTable.GetString187());
                 color = new Color32(0x5A, 0x02, 0x02, 0xFF);
             }
-            point.GetComponent<Text>().color = color;
+            titleText.GetComponent<Text>().color = color;
             return name;
         }
 
@@ -225,7 +225,7 @@ namespace Game.Ui
 		/// This uses the same structure as the official titles but with lower thresholds of 700,
 		/// 640, 580 and 520, so a score of 690 falls in the second band here as well.
 		/// </summary>
-		private static string GetConsortTitle(int curPoint, int ranking, GameObject point, int count)
+		private static string GetConsortTitle(int curPoint, int ranking, GameObject titleText, int rankType)
         {
             Color color;
             string name;
@@ -257,12 +257,12 @@ namespace Game.Ui
             }
             // This override mirrors the official table. Only rank 1 on the list opened with 100 is
             // affected.
-            if (ranking == 1 && count == 100)
+            if (ranking == 1 && rankType == 100)
             {
                 name = GameTool.LS(StringTable.GetString193());
                 color = new Color32(0x5A, 0x02, 0x02, 0xFF);
             }
-            point.GetComponent<Text>().color = color;
+            titleText.GetComponent<Text>().color = color;
             return name;
         }
 
