@@ -13,10 +13,10 @@ namespace Game.Ui
         UITownFightRank ui_town_rank;
         public FightRankPanel()
         {
-            UILogin uIUnit = g.ui.GetUI<UILogin>(UIType.Login);
+            UILogin login = g.ui.GetUI<UILogin>(UIType.Login);
             var sprite = SpriteTool.GetSprite(StringTable.GetString46(), StringTable.GetString195());
             GameObject go = UiBuilder.CreateImage(sprite);
-            go.transform.SetParent(uIUnit.transform.Find(StringTable.GetString211()), false);
+            go.transform.SetParent(login.transform.Find(StringTable.GetString211()), false);
             // Anchoring at the top-right corner makes the -112,-380 offset count from that corner.
             go.GetComponent<RectTransform>().anchorMin = new Vector2(1, 1);
             go.GetComponent<RectTransform>().anchorMax = new Vector2(1, 1);
@@ -54,7 +54,7 @@ namespace Game.Ui
             if (ui_town_rank == null) return;
             // The models are added before the title and scroll view, so those are drawn on top of
             // them.
-            InitIndexModle();
+            InitIndexModel();
             GameObject go = UiBuilder.CreateImage(SpriteTool.GetSprite(StringTable.GetString46(), StringTable.GetString155()));
             go.transform.SetParent(ui_town_rank.transform, false);
             // English text needs the wider 320 title bar; other languages use 220.
@@ -150,7 +150,7 @@ namespace Game.Ui
         /// Places two mirrored previews 650 units left and right of centre. The left one is turned
         /// 180 degrees about Y so the two face each other.
         /// </summary>
-        private void InitIndexModle()
+        private void InitIndexModel()
         {
             BattleModel(new Vector2(800, 1000), new Vector2(-650, 40), StringTable.GetString224(), new Vector3(0.8f, 0.8f, 0.8f), new Vector2(0, 0), new Vector3(0, 180, 0));
             BattleModel(new Vector2(800, 1000), new Vector2(650, 40), StringTable.GetString225(), new Vector3(0.8f, 0.8f, 0.8f), new Vector2(0, 0), new Vector3(0.0f, 0.0f, 0.0f));
